@@ -1,0 +1,29 @@
+using Newtonsoft.Json;
+using ObveTro.Models;
+using System;
+using System.Web.Http;
+
+namespace ObveTro.Areas.Admin.Controllers
+{
+    public class AdValidateController : ApiController
+    {
+        public WebUser Login([FromBody]object value)
+        {
+            try
+            {
+                var emp = JsonConvert.DeserializeObject<WebUser>(value.ToString());
+                var empLogin = Security.ValidateEmployee(emp.UserName, emp.Password);
+                if (empLogin != null)
+                {
+                    emp.UserId = empLogin.UserId;
+                    emp.Roles = empLogin.Roles;
+                }
+                return emp;
+            }catch(Exception ex)
+            {
+                string msg = ex.Message;
+                return null;
+            }
+        }
+    }
+}
