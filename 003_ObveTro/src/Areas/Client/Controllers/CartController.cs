@@ -38,7 +38,7 @@ namespace ObveTro.Areas.Client.Controllers
         {
             try
             {
-                var cart = JsonConvert.DeserializeObject<Cart>(value.ToString());
+                Cart cart = JsonConvert.DeserializeObject<Cart>(value.ToString());
                 var cartDb = _db.Carts.Where(m => m.CustomerId == cart.CustomerId && m.ProductId == cart.ProductId).FirstOrDefault();
 
                 var product = _db.Products.Find(cart.ProductId);
@@ -50,7 +50,7 @@ namespace ObveTro.Areas.Client.Controllers
                 if (cartDb != null)
                 {
                     cartDb.Quantity += cart.Quantity;                    
-                    _db.Entry(cartDb).State = System.Data.EntityState.Modified;
+                    _db.Entry(cartDb).State = System.Data.Entity.EntityState.Modified;
                 }else
                     _db.Carts.Add(cart);
 
