@@ -1,6 +1,8 @@
 -- The back end's database on SQLite (standing in for SQL Server): the tables and columns that EF6
 -- expects for DbContextAPI, with the declared types System.Data.SQLite maps to Guid, bool, int,
 -- double and DateTime. The start script loads it into App_Data/ObveTro.db when that file is missing.
+-- WAL: a reader left open by the raw ADO.NET code (Security.ValidateEmployee) does not block writers.
+PRAGMA journal_mode=WAL;
 CREATE TABLE Products (ProductId uniqueidentifier NOT NULL PRIMARY KEY, Name nvarchar(100) NOT NULL,
   Width int NOT NULL, Height int NOT NULL, Depth int NOT NULL, Weight int NOT NULL, UnitPrice float NOT NULL,
   Refrigerated bit NOT NULL, Active bit NOT NULL);

@@ -64,23 +64,25 @@ namespace ObveTro.Tests
             return Http.SendAsync(request).Result;
         }
 
-        public JToken Get(string path)
-        {
-            var response = Send(HttpMethod.Get, path);
-            string text = response.Content.ReadAsStringAsync().Result;
-            if (!response.IsSuccessStatusCode) throw new Exception(path + ": " + response.StatusCode + " " + text);
-            return JToken.Parse(text);
-        }
-
+        public JToken Get(string path) { return Call(HttpMethod.Get, path, null); }
+        public T Get<T>(string path) { return JsonConvert.DeserializeObject<T>(Text(HttpMethod.Get, path, null)); }
         public JToken Post(string path, object body) { return Call(HttpMethod.Post, path, body); }
         public JToken Put(string path, object body) { return Call(HttpMethod.Put, path, body); }
+        public JToken Delete(string path) { return Call(HttpMethod.Delete, path, null); }
 
         JToken Call(HttpMethod method, string path, object body)
+        {
+            string text = Text(method, path, body);
+            return text.Length == 0 ? null : JToken.Parse(text);
+        }
+
+        /// <summary>The answer's body; a failed status throws with it.</summary>
+        public string Text(HttpMethod method, string path, object body)
         {
             var response = Send(method, path, body);
             string text = response.Content.ReadAsStringAsync().Result;
             if (!response.IsSuccessStatusCode) throw new Exception(path + ": " + response.StatusCode + " " + text);
-            return text.Length == 0 ? null : JToken.Parse(text);
+            return text;
         }
 
         public void Dispose()

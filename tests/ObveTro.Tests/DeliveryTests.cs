@@ -1,0 +1,95 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using ObveTro.Models;
+using Xunit;
+
+namespace ObveTro.Tests
+{
+    /// <summary>A11: today's driver-vehicle pairs, on a back end of its own (pairs are made once a day).</summary>
+    public class DriverVehicleTests : IClassFixture<BackEnd>
+    {
+        readonly BackEnd api;
+
+        public DriverVehicleTests(BackEnd api) { this.api = api; }
+
+        [Fact]
+        public void A11_Pairs_are_generated_once_a_day_giving_each_vehicle_the_driver_with_fewest_categories()
+        {
+            var store = Data.Store(api, "Central", "41.3851", "2.1734");
+            var b = Data.Category(api, "B");
+            var c = Data.Category(api, "C");
+            var truck = Data.Category(api, "Camió");
+            var van = Data.Vehicle(api, "Kangoo", b, store, refrigerated: false);
+            var lorry = Data.Vehicle(api, "Actros", truck, store, refrigerated: false);
+            var both = Data.Employee(api, "both@x.cat", 4, "L-BC", b, c);
+            var onlyB = Data.Employee(api, "onlyb@x.cat", 3, "L-B", b);
+            Data.Employee(api, "office@x.cat", 2, "", b);
+
+            var first = api.Post("/Admin/api/AdDriverVehicles", new { }).ToObject<DriverVehicleAssignModel>();
+            var pair = Assert.Single(first.DriverVehicles);
+            Assert.Equal(onlyB.EmployeeId, pair.DriverId);
+            Assert.Equal(van.VehicleId, pair.VehicleId);
+            Assert.Equal(DateTime.Today, pair.Date);
+            Assert.Equal(both.EmployeeId, Assert.Single(first.Drivers).DriverId);
+            Assert.Equal(lorry.VehicleId, Assert.Single(first.Vehicles).VehicleId);
+
+            var again = api.Post("/Admin/api/AdDriverVehicles", new { }).ToObject<DriverVehicleAssignModel>();
+            Assert.Equal(pair.DriverVehicleId, Assert.Single(again.DriverVehicles).DriverVehicleId);
+            Assert.Equal(pair.DriverVehicleId, Assert.Single(api.Get<List<DriverVehicle>>("/Admin/api/AdDriverVehicles")).DriverVehicleId);
+        }
+    }
+
+    /// <summary>A12: today's delivery routes, on a back end of its own.</summary>
+    public class RouteTests : IClassFixture<BackEnd>
+    {
+        readonly BackEnd api;
+
+        public RouteTests(BackEnd api) { this.api = api; }
+
+        [Fact]
+        public void A12_Routes_split_orders_by_transport_check_vehicles_and_stock_and_are_saved()
+        {
+            var store = Data.Store(api, "Central", "41.3851", "2.1734");
+            var b = Data.Category(api, "B");
+            var normalVan = Data.Vehicle(api, "Kangoo", b, store, refrigerated: false, size: 100, maxWeight: 500);
+            var coldVan = Data.Vehicle(api, "Frigo", b, store, refrigerated: true, size: 100, maxWeight: 500);
+            Data.Employee(api, "d1@x.cat", 4, "L1", b);
+            Data.Employee(api, "d2@x.cat", 4, "L2", b);
+            api.Post("/Admin/api/AdDriverVehicles", new { });
+
+            var chair = Data.Product(api, "Cadira");
+            var iceCream = Data.Product(api, "Gelat", refrigerated: true, size: 10);
+            var wardrobe = Data.Product(api, "Armari", size: 150);
+            var anvil = Data.Product(api, "Enclusa", size: 30, weight: 600000);
+            Data.Stock(api, store, chair, 1);
+            Data.Stock(api, store, iceCream, 5);
+            Data.Stock(api, store, wardrobe, 5);
+            Data.Stock(api, store, anvil, 5);
+            var near = Data.Customer(api, "near@x.cat", "41.3900", "2.1700");
+            var far = Data.Customer(api, "far@x.cat", "41.5000", "2.1000");
+            var mixed = Data.Order(api, near, chair, 2, (iceCream, 1));
+            var tooBig = Data.Order(api, far, wardrobe, 1);
+            var tooHeavy = Data.Order(api, far, anvil, 1);
+
+            var routes = api.Get<List<TransportRoute>>("/Admin/api/AdRoutes");
+            Assert.Equal(2, routes.Count);
+            var normal = Assert.Single(routes.Single(r => r.Vehicle.VehicleId == normalVan.VehicleId).TransportOrder);
+            var cold = Assert.Single(routes.Single(r => r.Vehicle.VehicleId == coldVan.VehicleId).TransportOrder);
+            Assert.Equal((1, mixed.OrderId, chair.ProductId), (normal.OrderTranportType, normal.OrderId, Assert.Single(normal.OrderDetails).ProductId));
+            Assert.Equal((2, mixed.OrderId, iceCream.ProductId), (cold.OrderTranportType, cold.OrderId, Assert.Single(cold.OrderDetails).ProductId));
+            // Two chairs wanted, one in stock; the ice cream is there.
+            Assert.False(Assert.Single(normal.StoreRoutes).StoreCapable);
+            Assert.True(Assert.Single(cold.StoreRoutes).StoreCapable);
+            Assert.Equal(DateTime.Today.AddHours(8), normal.EstimatedDate.Value.AddMinutes(-normal.EstimatedDate.Value.Minute));
+            Assert.Equal(store.StoreId, normal.OrderDetails[0].StoreId);
+
+            api.Post("/Admin/api/AdRoutes", new { });
+            var saved = api.Get<Order>("/Admin/api/AdOrders/" + mixed.OrderId);
+            Assert.Equal(new[] { 1, 2 }, saved.TransportOrders.Select(t => t.OrderTranportType).OrderBy(t => t));
+            Assert.All(saved.OrderDetails, d => Assert.Equal(store.StoreId, d.StoreId));
+            Assert.Empty(api.Get<Order>("/Admin/api/AdOrders/" + tooBig.OrderId).TransportOrders);
+            Assert.Empty(api.Get<Order>("/Admin/api/AdOrders/" + tooHeavy.OrderId).TransportOrders);
+        }
+    }
+}
