@@ -20,6 +20,7 @@ error_log $run/error.log;
 events { worker_connections 256; }
 http {
     access_log off;
+    map \$content_length \$body_length { "" 0; default \$content_length; }
     client_body_temp_path $run/temp/body;
     proxy_temp_path $run/temp/proxy;
     fastcgi_temp_path $run/temp/fastcgi;
@@ -29,7 +30,25 @@ http {
         listen 127.0.0.1:$port;
         root $root;
         location / {
-            include /etc/nginx/fastcgi_params;
+            # Debian's fastcgi_params, but CONTENT_LENGTH is 0 for a request without a body (a DELETE,
+            # say), as IIS tells it; else Web API looks for a body it cannot read (415).
+            fastcgi_param QUERY_STRING \$query_string;
+            fastcgi_param REQUEST_METHOD \$request_method;
+            fastcgi_param CONTENT_TYPE \$content_type;
+            fastcgi_param CONTENT_LENGTH \$body_length;
+            fastcgi_param SCRIPT_NAME \$fastcgi_script_name;
+            fastcgi_param REQUEST_URI \$request_uri;
+            fastcgi_param DOCUMENT_URI \$document_uri;
+            fastcgi_param DOCUMENT_ROOT \$document_root;
+            fastcgi_param SERVER_PROTOCOL \$server_protocol;
+            fastcgi_param REQUEST_SCHEME \$scheme;
+            fastcgi_param GATEWAY_INTERFACE CGI/1.1;
+            fastcgi_param SERVER_SOFTWARE nginx;
+            fastcgi_param REMOTE_ADDR \$remote_addr;
+            fastcgi_param REMOTE_PORT \$remote_port;
+            fastcgi_param SERVER_ADDR \$server_addr;
+            fastcgi_param SERVER_PORT \$server_port;
+            fastcgi_param SERVER_NAME \$server_name;
             fastcgi_param PATH_INFO "";
             fastcgi_param SCRIPT_FILENAME \$document_root\$fastcgi_script_name;
             fastcgi_pass 127.0.0.1:$fcgi;

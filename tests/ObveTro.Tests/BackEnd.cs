@@ -85,6 +85,14 @@ namespace ObveTro.Tests
             return text;
         }
 
+        /// <summary>Runs SQL on the back end's database, for what no API call does (an order's delivery).</summary>
+        public void Sql(string sql)
+        {
+            var sqlite = Run("sqlite3", Path.Combine(root, "App_Data", "ObveTro.db"), sql);
+            sqlite.WaitForExit();
+            if (sqlite.ExitCode != 0) throw new Exception("sqlite3 failed: " + sql);
+        }
+
         public void Dispose()
         {
             Run("kill", "-TERM", process.Id.ToString()).WaitForExit();

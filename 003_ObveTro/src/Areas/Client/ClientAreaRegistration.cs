@@ -18,7 +18,7 @@ namespace ObveTro.Areas.Client
             context.Routes.MapHttpRoute(
                 name: "Client_default",
                 routeTemplate: "Client/api/{controller}/{id}",
-                defaults: new { id = UrlParameter.Optional }
+                defaults: new { id = RouteParameter.Optional }
             );
         }
     }

@@ -8,7 +8,7 @@ namespace ObveTro.Areas.Client.Controllers
     using ObveTro.Models;
     using System.Data.Entity;
 
-    public class OrderDetailController : ApiController
+    public class OrderDetailsController : ApiController
     {
         private DbContextAPI _db = new DbContextAPI();
 

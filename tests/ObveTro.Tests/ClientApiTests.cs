@@ -1,0 +1,123 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net.Http;
+using System.Net.Http.Headers;
+using System.Text;
+using ObveTro.Areas.Client.Controllers;
+using ObveTro.Models;
+using Xunit;
+
+namespace ObveTro.Tests
+{
+    /// <summary>The Client API jobs of ../shared/JOBS.md, on customers and products made through the Admin API.</summary>
+    public class ClientApiTests : IClassFixture<BackEnd>
+    {
+        readonly BackEnd api;
+
+        public ClientApiTests(BackEnd api) { this.api = api; }
+
+        static string Unique(string name) { return name + " " + Guid.NewGuid().ToString("N").Substring(0, 8); }
+
+        Customer Customer() { return Data.Customer(api, Unique("client") + "@x.cat", "41.39", "2.16"); }
+
+        List<Cart> AddToCart(Customer customer, Product product, int quantity)
+        {
+            return api.Post("/Client/api/Cart", new { customer.CustomerId, product.ProductId, Quantity = quantity }).ToObject<List<Cart>>();
+        }
+
+        [Fact]
+        public void C1_Active_products_are_listed_with_stock_summed_over_stores()
+        {
+            var product = Data.Product(api, Unique("Cadira"));
+            var hidden = Data.Product(api, Unique("Retirat"));
+            api.Put("/Admin/api/AdProducts/" + hidden.ProductId, new { hidden.ProductId, hidden.Name, Active = false });
+            foreach (var store in new[] { Data.Store(api, Unique("A"), "41.1", "2.1"), Data.Store(api, Unique("B"), "41.2", "2.2") })
+            {
+                Data.Stock(api, store, product, 4);
+                Data.Stock(api, store, hidden, 4);
+            }
+
+            foreach (string list in new[] { "/Client/api/Products", "/Client/api/CliProducts" })
+            {
+                var products = api.Get<List<CartModel>>(list);
+                Assert.Equal(8, products.Single(p => p.ProductId == product.ProductId).QuantityMax);
+                Assert.DoesNotContain(products, p => p.ProductId == hidden.ProductId);
+            }
+            var one = api.Get<CartModel>("/Client/api/CliProducts/" + product.ProductId);
+            Assert.Equal((product.Name, product.UnitPrice, 8), (one.Name, one.UnitPrice, one.QuantityMax));
+        }
+
+        [Fact]
+        public void C2_The_cart_adds_lines_and_quantities_lists_names_and_is_emptied()
+        {
+            var customer = Customer();
+            var chair = Data.Product(api, Unique("Cadira"));
+            var lamp = Data.Product(api, Unique("Llum"));
+            AddToCart(customer, chair, 1);
+            AddToCart(customer, chair, 2);
+            var lines = AddToCart(customer, lamp, 1);
+            Assert.Equal(2, lines.Count);
+
+            var cart = api.Get<List<Cart>>("/Client/api/Cart/" + customer.CustomerId);
+            var chairs = cart.Single(c => c.ProductId == chair.ProductId);
+            Assert.Equal((chair.Name, 3, chair.UnitPrice), (chairs.Name, chairs.Quantity, chairs.UnitPrice));
+
+            api.Delete("/Client/api/CliProducts/" + chairs.CartId);
+            Assert.Equal(lamp.Name, Assert.Single(api.Get<List<Cart>>("/Client/api/Cart/" + customer.CustomerId)).Name);
+
+            var empty = new HttpRequestMessage(HttpMethod.Delete, api.Address + "/Client/api/Cart");
+            empty.Headers.Authorization = new AuthenticationHeaderValue("Basic",
+                Convert.ToBase64String(Encoding.UTF8.GetBytes(customer.Email + ":client1:" + customer.CustomerId)));
+            Assert.True(api.Http.SendAsync(empty).Result.IsSuccessStatusCode);
+            Assert.Null(api.Get<List<Cart>>("/Client/api/Cart/" + customer.CustomerId));
+        }
+
+        [Fact]
+        public void C3_C6_An_order_is_made_from_the_cart_and_its_lines_are_read()
+        {
+            var customer = Customer();
+            var chair = Data.Product(api, Unique("Cadira"));
+            var lamp = Data.Product(api, Unique("Llum"));
+            AddToCart(customer, chair, 2);
+            AddToCart(customer, lamp, 1);
+
+            api.Post("/Client/api/Orders", new { UserId = customer.CustomerId });
+            Assert.Null(api.Get<List<Cart>>("/Client/api/Cart/" + customer.CustomerId));
+            var order = Assert.Single(api.Get<List<Order>>("/Client/api/ActiveOrders/" + customer.CustomerId));
+            Assert.Equal(3 * chair.UnitPrice, order.TotalAmount);
+
+            var lines = api.Get<List<OrderDetailAPI>>("/Client/api/OrderDetails/" + order.OrderId);
+            Assert.Equal(new[] { chair.Name + " x2", lamp.Name + " x1" }.OrderBy(l => l),
+                lines.Select(l => l.ProductName + " x" + l.Quantity).OrderBy(l => l));
+        }
+
+        [Fact]
+        public void C4_C5_Undelivered_orders_are_active_by_date_and_delivered_ones_historical()
+        {
+            var customer = Customer();
+            var product = Data.Product(api, Unique("Sofa"));
+            var first = Data.Order(api, customer, product, 1);
+            var second = Data.Order(api, customer, product, 2);
+
+            Assert.Equal(new[] { first.OrderId, second.OrderId },
+                api.Get<List<Order>>("/Client/api/ActiveOrders/" + customer.CustomerId).Select(o => o.OrderId));
+            Assert.Empty(api.Get<List<OrdersAPI>>("/Client/api/HistoricalOrders/" + customer.CustomerId));
+
+            api.Sql("UPDATE Orders SET Delivery = '2026-01-02 10:00:00' WHERE OrderId = '" + first.OrderId + "'");
+            Assert.Equal(second.OrderId, Assert.Single(api.Get<List<Order>>("/Client/api/ActiveOrders/" + customer.CustomerId)).OrderId);
+            var delivered = Assert.Single(api.Get<List<OrdersAPI>>("/Client/api/HistoricalOrders/" + customer.CustomerId));
+            Assert.Equal((first.OrderId, new DateTime(2026, 1, 2, 10, 0, 0)), (delivered.OrderId, delivered.Delivery.Value));
+        }
+
+        [Fact]
+        public void C7_A_customer_signs_in_with_email_and_password()
+        {
+            var customer = Customer();
+            var user = api.Post("/Client/api/Validate", new { UserName = customer.Email, Password = "client1" }).ToObject<WebUser>();
+            Assert.Equal(customer.CustomerId, user.UserId);
+            var wrong = api.Post("/Client/api/Validate", new { UserName = customer.Email, Password = "wrong" }).ToObject<WebUser>();
+            Assert.Null(wrong.UserId);
+        }
+    }
+}
