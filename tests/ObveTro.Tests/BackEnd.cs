@@ -23,14 +23,14 @@ namespace ObveTro.Tests
         readonly Process process;
         readonly string root;
 
-        public Served(string app, string probe)
+        public Served(string app, string probe, int port = 0, Func<string, string> editConfig = null)
         {
             root = Path.Combine(Path.GetTempPath(), "served-" + Guid.NewGuid().ToString("N"));
             string source = Path.Combine(Repo, app);
             Directory.CreateDirectory(root);
             foreach (string file in Directory.GetFiles(source))
                 if (file.EndsWith(".config") || file.EndsWith(".asax"))
-                    File.Copy(file, Path.Combine(root, Path.GetFileName(file)));
+                    File.WriteAllText(Path.Combine(root, Path.GetFileName(file)), (editConfig ?? (text => text))(File.ReadAllText(file)));
             foreach (string dir in new[] { "bin", "Views" })
                 if (Directory.Exists(Path.Combine(source, dir)))
                     Run("ln", "-s", Path.Combine(source, dir), Path.Combine(root, dir)).WaitForExit();
@@ -39,7 +39,7 @@ namespace ObveTro.Tests
                 Directory.CreateDirectory(Path.Combine(root, "App_Data"));
                 File.Copy(Path.Combine(source, "App_Data", "Schema.sql"), Path.Combine(root, "App_Data", "Schema.sql"));
             }
-            int port = FreePort();
+            if (port == 0) port = FreePort();
             Address = "http://127.0.0.1:" + port;
             process = Run("bash", Path.Combine(Repo, "serve.sh"), root, port.ToString());
             for (int i = 0; i < 120; i++)
@@ -128,6 +128,7 @@ namespace ObveTro.Tests
     /// <summary>The back end on a fresh database.</summary>
     public class BackEnd : Served
     {
-        public BackEnd() : base("003_ObveTro", "/Admin/api/AdProducts") { }
+        public BackEnd() : this(0) { }
+        internal BackEnd(int port) : base("003_ObveTro", "/Admin/api/AdProducts", port) { }
     }
 }

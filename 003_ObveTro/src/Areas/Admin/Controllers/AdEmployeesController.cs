@@ -32,8 +32,8 @@ namespace ObveTro.Areas.Admin.Controllers
             Employee emp = JsonConvert.DeserializeObject<Employee>(value.ToString());
             emp.EmployeeId = Guid.NewGuid();
             emp.Driver.DriverId = emp.EmployeeId;
-            List<VehicleCategory> vcList = emp.Driver.VehicleCategories.ToList();
-            foreach (VehicleCategory vc in emp.Driver.VehicleCategories.ToList())
+            List<VehicleCategory> vcList = (emp.Driver.VehicleCategories ?? new List<VehicleCategory>()).ToList();
+            foreach (VehicleCategory vc in vcList)
             {
                 emp.Driver.VehicleCategories.Remove(vc);
             }
