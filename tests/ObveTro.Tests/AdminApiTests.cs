@@ -13,9 +13,7 @@ namespace ObveTro.Tests
 
         public AdminApiTests(BackEnd api) { this.api = api; }
 
-        static string Unique(string name) { return name + " " + Guid.NewGuid().ToString("N").Substring(0, 8); }
-
-        [Fact]
+        [DbFact]
         public void A1_Products_are_created_listed_read_and_updated()
         {
             api.Post("/Admin/api/AdProducts", new { Name = "Taula", Width = 80, Height = 75, Depth = 80, Weight = 12000, UnitPrice = 99.5, Active = true });
@@ -31,12 +29,12 @@ namespace ObveTro.Tests
             Assert.Equal(120.0, api.Get<Product>("/Admin/api/AdProducts/" + id).UnitPrice);
         }
 
-        [Fact]
+        [DbFact]
         public void A2_Product_detail_shows_its_stock_rows_and_their_stores()
         {
-            var product = Data.Product(api, Unique("Armari"));
-            var north = Data.Store(api, Unique("Nord"), "41.40", "2.17");
-            var south = Data.Store(api, Unique("Sud"), "41.37", "2.17");
+            var product = Data.Product(api, Data.Unique("Armari"));
+            var north = Data.Store(api, Data.Unique("Nord"), "41.40", "2.17");
+            var south = Data.Store(api, Data.Unique("Sud"), "41.37", "2.17");
             Data.Stock(api, north, product, 4);
             Data.Stock(api, south, product, 6);
 
@@ -46,21 +44,21 @@ namespace ObveTro.Tests
                 detail.Stocks.Select(s => s.store.Name + ":" + s.Items).OrderBy(s => s));
         }
 
-        [Fact]
+        [DbFact]
         public void A3_Stores_are_created_listed_read_and_updated()
         {
-            var store = Data.Store(api, Unique("Magatzem"), "41.38", "2.17");
+            var store = Data.Store(api, Data.Unique("Magatzem"), "41.38", "2.17");
             Assert.Equal("41.38", api.Get<Store>("/Admin/api/AdStores/" + store.StoreId).Latitude);
             store.City = "Girona";
             api.Put("/Admin/api/AdStores/" + store.StoreId, store);
             Assert.Equal("Girona", api.Get<List<Store>>("/Admin/api/AdStores").Single(s => s.StoreId == store.StoreId).City);
         }
 
-        [Fact]
+        [DbFact]
         public void A4_Stock_rows_are_added_to_and_listed_by_store()
         {
-            var product = Data.Product(api, Unique("Llum"));
-            var store = Data.Store(api, Unique("Est"), "41.38", "2.18");
+            var product = Data.Product(api, Data.Unique("Llum"));
+            var store = Data.Store(api, Data.Unique("Est"), "41.38", "2.18");
             Data.Stock(api, store, product, 3);
             Data.Stock(api, store, product, 7);
 
@@ -71,32 +69,32 @@ namespace ObveTro.Tests
             Assert.Equal(10, Assert.Single(ofStore).Items);
         }
 
-        [Fact]
+        [DbFact]
         public void A5_Vehicles_are_created_listed_read_and_updated()
         {
-            var category = Data.Category(api, Unique("B"));
-            var store = Data.Store(api, Unique("Oest"), "41.38", "2.10");
-            var vehicle = Data.Vehicle(api, Unique("Kangoo"), category, store, refrigerated: false);
+            var category = Data.Category(api, Data.Unique("B"));
+            var store = Data.Store(api, Data.Unique("Oest"), "41.38", "2.10");
+            var vehicle = Data.Vehicle(api, Data.Unique("Kangoo"), category, store, refrigerated: false);
             vehicle.Plate = "9999ZZZ";
             api.Put("/Admin/api/AdVehicles/" + vehicle.VehicleId, new { vehicle.VehicleId, vehicle.Model, vehicle.Plate, vehicle.Active,
                 vehicle.MaxWidth, vehicle.MaxHeight, vehicle.MaxDepth, vehicle.MaxWeight, vehicle.VehicleCategoryId, vehicle.StoreId });
             Assert.Equal("9999ZZZ", api.Get<Vehicle>("/Admin/api/AdVehicles/" + vehicle.VehicleId).Plate);
         }
 
-        [Fact]
+        [DbFact]
         public void A6_Vehicle_categories_are_created_listed_read_and_updated()
         {
-            var category = Data.Category(api, Unique("C"));
+            var category = Data.Category(api, Data.Unique("C"));
             api.Put("/Admin/api/AdVehicleCategories/" + category.VehicleCategoryId, new { category.VehicleCategoryId, category.Name, Active = false });
             Assert.False(api.Get<VehicleCategory>("/Admin/api/AdVehicleCategories/" + category.VehicleCategoryId).Active);
         }
 
-        [Fact]
+        [DbFact]
         public void A7_Employees_are_created_with_driver_and_categories_and_updated()
         {
-            var b = Data.Category(api, Unique("B"));
-            var c = Data.Category(api, Unique("C"));
-            var employee = Data.Employee(api, Unique("conductor") + "@x.cat", 4, "LIC-1", b);
+            var b = Data.Category(api, Data.Unique("B"));
+            var c = Data.Category(api, Data.Unique("C"));
+            var employee = Data.Employee(api, Data.Unique("conductor") + "@x.cat", 4, "LIC-1", b);
             Assert.Equal("LIC-1", employee.Driver.LicenseId);
             Assert.Equal(new[] { b.Name }, employee.Driver.VehicleCategories.Select(v => v.Name));
 
@@ -113,11 +111,11 @@ namespace ObveTro.Tests
             Assert.Contains(api.Get<List<Employee>>("/Admin/api/AdEmployees"), e => e.EmployeeId == employee.EmployeeId);
         }
 
-        [Fact]
+        [DbFact]
         public void A7_An_office_profile_keeps_no_driver_row()
         {
-            var b = Data.Category(api, Unique("B"));
-            var employee = Data.Employee(api, Unique("conductor") + "@x.cat", 4, "LIC-3", b);
+            var b = Data.Category(api, Data.Unique("B"));
+            var employee = Data.Employee(api, Data.Unique("conductor") + "@x.cat", 4, "LIC-3", b);
             api.Put("/Admin/api/AdEmployees/" + employee.EmployeeId, new
             {
                 employee.EmployeeId, employee.Name, employee.Surname, employee.Nif, employee.BirthDate, employee.Email,
@@ -127,25 +125,25 @@ namespace ObveTro.Tests
             Assert.Null(api.Get<Employee>("/Admin/api/AdEmployees/" + employee.EmployeeId).Driver);
         }
 
-        [Fact]
+        [DbFact]
         public void A8_A9_Customers_are_created_and_updated_and_their_details_list_their_orders()
         {
-            var customer = Data.Customer(api, Unique("client") + "@x.cat", "41.39", "2.16");
+            var customer = Data.Customer(api, Data.Unique("client") + "@x.cat", "41.39", "2.16");
             customer.City = "Sabadell";
             api.Put("/Admin/api/AdCustomers/" + customer.CustomerId, customer);
             Assert.Equal("Sabadell", api.Get<Customer>("/Admin/api/AdCustomers/" + customer.CustomerId).City);
 
-            var product = Data.Product(api, Unique("Cadira"));
+            var product = Data.Product(api, Data.Unique("Cadira"));
             Data.Order(api, customer, product, 2);
             var details = api.Get<Customer>("/Admin/api/AdCustomerDetails/" + customer.CustomerId);
             Assert.Equal(2 * product.UnitPrice, Assert.Single(details.Orders).TotalAmount);
         }
 
-        [Fact]
+        [DbFact]
         public void A10_Orders_are_created_read_with_details_and_deleted()
         {
-            var customer = Data.Customer(api, Unique("client") + "@x.cat", "41.39", "2.16");
-            var product = Data.Product(api, Unique("Sofa"));
+            var customer = Data.Customer(api, Data.Unique("client") + "@x.cat", "41.39", "2.16");
+            var product = Data.Product(api, Data.Unique("Sofa"));
             var order = Data.Order(api, customer, product, 3);
 
             var read = api.Get<Order>("/Admin/api/AdOrders/" + order.OrderId);
@@ -155,11 +153,11 @@ namespace ObveTro.Tests
             Assert.DoesNotContain(api.Get<List<Order>>("/Admin/api/AdOrders"), o => o.OrderId == order.OrderId);
         }
 
-        [Fact]
+        [DbFact]
         public void A13_An_employee_signs_in_with_email_and_password()
         {
-            var b = Data.Category(api, Unique("B"));
-            var employee = Data.Employee(api, Unique("oficina") + "@x.cat", 6, "LIC-4", b);
+            var b = Data.Category(api, Data.Unique("B"));
+            var employee = Data.Employee(api, Data.Unique("oficina") + "@x.cat", 6, "LIC-4", b);
 
             var user = api.Post("/Admin/api/AdValidate", new { UserName = employee.Email, Password = employee.Password }).ToObject<WebUser>();
             Assert.Equal(employee.EmployeeId, user.UserId);
@@ -167,7 +165,7 @@ namespace ObveTro.Tests
             var wrong = api.Post("/Admin/api/AdValidate", new { UserName = employee.Email, Password = "wrong!" }).ToObject<WebUser>();
             Assert.Null(wrong.UserId);
             // The sign-in's reader must not keep the database from taking writes.
-            Data.Category(api, Unique("D"));
+            Data.Category(api, Data.Unique("D"));
         }
 
         [Fact]

@@ -132,3 +132,16 @@ namespace ObveTro.Tests
         internal BackEnd(int port) : base("003_ObveTro", "/Admin/api/AdProducts", port) { }
     }
 }
+
+namespace ObveTro.Tests
+{
+    /// <summary>A test that needs the back end's database: SQLite's native library ships for x86-64 only.</summary>
+    public class DbFactAttribute : Xunit.FactAttribute
+    {
+        public DbFactAttribute()
+        {
+            if (System.Runtime.InteropServices.RuntimeInformation.OSArchitecture != System.Runtime.InteropServices.Architecture.X64)
+                Skip = "the database (SQLite's linux-x64 native library) runs on x86-64 only";
+        }
+    }
+}

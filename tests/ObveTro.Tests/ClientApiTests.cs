@@ -17,22 +17,20 @@ namespace ObveTro.Tests
 
         public ClientApiTests(BackEnd api) { this.api = api; }
 
-        static string Unique(string name) { return name + " " + Guid.NewGuid().ToString("N").Substring(0, 8); }
-
-        Customer Customer() { return Data.Customer(api, Unique("client") + "@x.cat", "41.39", "2.16"); }
+        Customer Customer() { return Data.Customer(api, Data.Unique("client") + "@x.cat", "41.39", "2.16"); }
 
         List<Cart> AddToCart(Customer customer, Product product, int quantity)
         {
             return api.Post("/Client/api/Cart", new { customer.CustomerId, product.ProductId, Quantity = quantity }).ToObject<List<Cart>>();
         }
 
-        [Fact]
+        [DbFact]
         public void C1_Active_products_are_listed_with_stock_summed_over_stores()
         {
-            var product = Data.Product(api, Unique("Cadira"));
-            var hidden = Data.Product(api, Unique("Retirat"));
+            var product = Data.Product(api, Data.Unique("Cadira"));
+            var hidden = Data.Product(api, Data.Unique("Retirat"));
             api.Put("/Admin/api/AdProducts/" + hidden.ProductId, new { hidden.ProductId, hidden.Name, Active = false });
-            foreach (var store in new[] { Data.Store(api, Unique("A"), "41.1", "2.1"), Data.Store(api, Unique("B"), "41.2", "2.2") })
+            foreach (var store in new[] { Data.Store(api, Data.Unique("A"), "41.1", "2.1"), Data.Store(api, Data.Unique("B"), "41.2", "2.2") })
             {
                 Data.Stock(api, store, product, 4);
                 Data.Stock(api, store, hidden, 4);
@@ -48,12 +46,12 @@ namespace ObveTro.Tests
             Assert.Equal((product.Name, product.UnitPrice, 8), (one.Name, one.UnitPrice, one.QuantityMax));
         }
 
-        [Fact]
+        [DbFact]
         public void C2_The_cart_adds_lines_and_quantities_lists_names_and_is_emptied()
         {
             var customer = Customer();
-            var chair = Data.Product(api, Unique("Cadira"));
-            var lamp = Data.Product(api, Unique("Llum"));
+            var chair = Data.Product(api, Data.Unique("Cadira"));
+            var lamp = Data.Product(api, Data.Unique("Llum"));
             AddToCart(customer, chair, 1);
             AddToCart(customer, chair, 2);
             var lines = AddToCart(customer, lamp, 1);
@@ -73,12 +71,12 @@ namespace ObveTro.Tests
             Assert.Null(api.Get<List<Cart>>("/Client/api/Cart/" + customer.CustomerId));
         }
 
-        [Fact]
+        [DbFact]
         public void C3_C6_An_order_is_made_from_the_cart_and_its_lines_are_read()
         {
             var customer = Customer();
-            var chair = Data.Product(api, Unique("Cadira"));
-            var lamp = Data.Product(api, Unique("Llum"));
+            var chair = Data.Product(api, Data.Unique("Cadira"));
+            var lamp = Data.Product(api, Data.Unique("Llum"));
             AddToCart(customer, chair, 2);
             AddToCart(customer, lamp, 1);
 
@@ -92,11 +90,11 @@ namespace ObveTro.Tests
                 lines.Select(l => l.ProductName + " x" + l.Quantity).OrderBy(l => l));
         }
 
-        [Fact]
+        [DbFact]
         public void C4_C5_Undelivered_orders_are_active_by_date_and_delivered_ones_historical()
         {
             var customer = Customer();
-            var product = Data.Product(api, Unique("Sofa"));
+            var product = Data.Product(api, Data.Unique("Sofa"));
             var first = Data.Order(api, customer, product, 1);
             var second = Data.Order(api, customer, product, 2);
 
@@ -110,7 +108,7 @@ namespace ObveTro.Tests
             Assert.Equal((first.OrderId, new DateTime(2026, 1, 2, 10, 0, 0)), (delivered.OrderId, delivered.Delivery.Value));
         }
 
-        [Fact]
+        [DbFact]
         public void C7_A_customer_signs_in_with_email_and_password()
         {
             var customer = Customer();

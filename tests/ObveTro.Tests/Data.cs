@@ -8,6 +8,8 @@ namespace ObveTro.Tests
     /// <summary>Creates data through the Admin API and reads it back.</summary>
     static class Data
     {
+        public static string Unique(string name) { return name + " " + Guid.NewGuid().ToString("N").Substring(0, 8); }
+
         public static Product Product(Served api, string name, bool refrigerated = false, int size = 20, int weight = 1000)
         {
             api.Post("/Admin/api/AdProducts", new { Name = name, Width = size, Height = size, Depth = size, Weight = weight, UnitPrice = 10.5, Refrigerated = refrigerated, Active = true });

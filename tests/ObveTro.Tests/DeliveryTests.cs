@@ -13,7 +13,7 @@ namespace ObveTro.Tests
 
         public DriverVehicleTests(BackEnd api) { this.api = api; }
 
-        [Fact]
+        [DbFact]
         public void A11_Pairs_are_generated_once_a_day_giving_each_vehicle_the_driver_with_fewest_categories()
         {
             var store = Data.Store(api, "Central", "41.3851", "2.1734");
@@ -47,7 +47,7 @@ namespace ObveTro.Tests
 
         public RouteTests(BackEnd api) { this.api = api; }
 
-        [Fact]
+        [DbFact]
         public void A12_Routes_split_orders_by_transport_check_vehicles_and_stock_and_are_saved()
         {
             var store = Data.Store(api, "Central", "41.3851", "2.1734");

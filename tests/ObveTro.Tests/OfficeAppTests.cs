@@ -41,16 +41,14 @@ namespace ObveTro.Tests
 
         public OfficeAppTests(Office office) { this.office = office; }
 
-        static string Unique(string name) { return name + " " + Guid.NewGuid().ToString("N").Substring(0, 8); }
-
         static T Model<T>(ActionResult result) { return (T)Assert.IsAssignableFrom<ViewResultBase>(result).Model; }
 
         static void AssertRedirect(ActionResult result) { Assert.Equal("Index", Assert.IsType<RedirectToRouteResult>(result).RouteValues["action"]); }
 
-        [Fact]
+        [DbFact]
         public void B0_An_employee_signs_in_and_every_screen_renders()
         {
-            var employee = Data.Employee(office.Api, Unique("oficina") + "@x.cat", 2, "");
+            var employee = Data.Employee(office.Api, Data.Unique("oficina") + "@x.cat", 2, "");
             var browser = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false, CookieContainer = new CookieContainer() });
             string app = office.App.Address;
 
@@ -80,17 +78,17 @@ namespace ObveTro.Tests
             }
         }
 
-        [Fact]
+        [DbFact]
         public async Task B1_Products_are_listed_created_edited_and_show_their_stock()
         {
             var controller = new ProductsController();
-            string name = Unique("Cadira");
+            string name = Data.Unique("Cadira");
             AssertRedirect(controller.Create(new M.Product { Name = name, Width = 40, Height = 90, Depth = 40, Weight = 5000, UnitPrice = 25.5, Active = true }));
             var product = Model<List<M.Product>>(await controller.Index()).Single(p => p.Name == name);
 
             product.UnitPrice = 30;
             AssertRedirect(controller.Edit(product));
-            var store = Data.Store(office.Api, Unique("Central"), "41.38", "2.17");
+            var store = Data.Store(office.Api, Data.Unique("Central"), "41.38", "2.17");
             office.Api.Post("/Admin/api/AdStocks", new { store.StoreId, product.ProductId, Items = 6 });
 
             var details = Model<M.Product>(await controller.Details(product.ProductId));
@@ -100,11 +98,11 @@ namespace ObveTro.Tests
             Assert.Equal(30, Model<M.Product>(await controller.Edit(product.ProductId)).UnitPrice);
         }
 
-        [Fact]
+        [DbFact]
         public async Task B2_Stores_are_listed_created_edited_and_show_their_stock()
         {
             var controller = new StoresController();
-            string name = Unique("Nord");
+            string name = Data.Unique("Nord");
             AssertRedirect(controller.Create(new M.Store { Name = name, Address = "Diagonal 1", City = "Barcelona", Country = "ES", Latitude = "41.40", Longitude = "2.17", Active = true }));
             var store = Model<List<M.Store>>(await controller.Index()).Single(s => s.Name == name);
 
@@ -112,18 +110,18 @@ namespace ObveTro.Tests
             AssertRedirect(controller.Edit(store.StoreId, store));
             Assert.Equal("Badalona", Model<M.Store>(await controller.Edit(store.StoreId)).City);
 
-            var product = Data.Product(office.Api, Unique("Llum"));
+            var product = Data.Product(office.Api, Data.Unique("Llum"));
             office.Api.Post("/Admin/api/AdStocks", new { store.StoreId, product.ProductId, Items = 9 });
             var stock = Assert.Single(Model<List<M.Stock>>(await controller.Details(store.StoreId)));
             Assert.Equal((product.Name, 9), (stock.product.Name, stock.Items));
         }
 
-        [Fact]
+        [DbFact]
         public async Task B3_Stock_is_added_from_the_product_and_store_lists()
         {
             var controller = new StocksController();
-            var product = Data.Product(office.Api, Unique("Taula"));
-            var store = Data.Store(office.Api, Unique("Sud"), "41.37", "2.17");
+            var product = Data.Product(office.Api, Data.Unique("Taula"));
+            var store = Data.Store(office.Api, Data.Unique("Sud"), "41.37", "2.17");
             await controller.Create();
             Assert.Contains(((SelectList)controller.ViewBag.ProductId).Items.Cast<M.Product>(), p => p.ProductId == product.ProductId);
             Assert.Contains(((SelectList)controller.ViewBag.StoreId).Items.Cast<M.Store>(), s => s.StoreId == store.StoreId);
@@ -134,15 +132,15 @@ namespace ObveTro.Tests
             Assert.Equal((product.Name, 5), (row.product.Name, row.Items));
         }
 
-        [Fact]
+        [DbFact]
         public async Task B4_Employees_are_created_and_edited_with_driver_data_and_listed_by_surname_then_name()
         {
             var controller = new EmployeesController();
-            var b = Data.Category(office.Api, Unique("B"));
-            var c = Data.Category(office.Api, Unique("C"));
+            var b = Data.Category(office.Api, Data.Unique("B"));
+            var c = Data.Category(office.Api, Data.Unique("C"));
             await controller.Create();
             Assert.Contains(((SelectList)controller.ViewBag.Profile).Cast<SelectListItem>(), p => p.Value == "4" && p.Text == "Conductor");
-            string surname = Unique("Zapater");
+            string surname = Data.Unique("Zapater");
             foreach (string name in new[] { "Pau", "Anna", "Berta" })
                 AssertRedirect(controller.Create(new M.Employee { Name = name, Surname = surname, Nif = "1X", BirthDate = new DateTime(1990, 1, 2),
                     Email = name + surname + "@x.cat", Password = "secret1", ActiveUser = true, Profile = name == "Berta" ? 2 : 4,
@@ -165,17 +163,17 @@ namespace ObveTro.Tests
             Assert.Equal(("L-2", c.Name), (read.Driver.LicenseId, read.Driver.VehicleCategories.Single().Name));
         }
 
-        [Fact]
+        [DbFact]
         public async Task B5_Todays_drivers_and_vehicles_are_paired_from_the_create_page()
         {
             var controller = new DriverVehicleController();
-            var store = Data.Store(office.Api, Unique("Base"), "41.38", "2.17");
-            var category = Data.Category(office.Api, Unique("Furgó"));
-            var van = Data.Vehicle(office.Api, Unique("Kangoo"), category, store, refrigerated: false);
-            var parked = Data.Vehicle(office.Api, Unique("Vell"), category, store, refrigerated: false);
+            var store = Data.Store(office.Api, Data.Unique("Base"), "41.38", "2.17");
+            var category = Data.Category(office.Api, Data.Unique("Furgó"));
+            var van = Data.Vehicle(office.Api, Data.Unique("Kangoo"), category, store, refrigerated: false);
+            var parked = Data.Vehicle(office.Api, Data.Unique("Vell"), category, store, refrigerated: false);
             office.Api.Put("/Admin/api/AdVehicles/" + parked.VehicleId, new { parked.VehicleId, parked.Model, Active = false, parked.VehicleCategoryId, parked.StoreId });
-            var driver = Data.Employee(office.Api, Unique("conductor") + "@x.cat", 4, "L-V", category);
-            var clerk = Data.Employee(office.Api, Unique("oficina") + "@x.cat", 2, "L-O", category);
+            var driver = Data.Employee(office.Api, Data.Unique("conductor") + "@x.cat", 4, "L-V", category);
+            var clerk = Data.Employee(office.Api, Data.Unique("oficina") + "@x.cat", 2, "L-O", category);
 
             var page = Model<M.DriverVehicleModel>(await controller.Create());
             Assert.Contains(page.Vehicles, v => v.VehicleId == van.VehicleId);
