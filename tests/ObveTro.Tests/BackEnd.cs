@@ -12,12 +12,12 @@ using Newtonsoft.Json.Linq;
 namespace ObveTro.Tests
 {
     /// <summary>
-    /// Serves a web application with the README's serve.sh on a free loopback port. The back end gets
-    /// a copy of its root (Web.config, Global.asax, bin linked) with a fresh database.
+    /// Serves a web application with the README's serve.sh on a loopback port (a free one unless given),
+    /// from a copy of its root (Web.config, Global.asax, bin and Views linked) with a fresh database.
     /// </summary>
     public class Served : IDisposable
     {
-        public static readonly string Repo = FindRepo();
+        static readonly string Repo = FindRepo();
         public readonly string Address;
         public readonly HttpClient Http = new HttpClient();
         readonly Process process;
@@ -54,9 +54,7 @@ namespace ObveTro.Tests
             throw new Exception("the application did not start at " + Address);
         }
 
-        public string Root { get { return root; } }
-
-        public HttpResponseMessage Send(HttpMethod method, string path, object body = null)
+        HttpResponseMessage Send(HttpMethod method, string path, object body = null)
         {
             var request = new HttpRequestMessage(method, Address + path);
             if (body != null)
@@ -64,7 +62,6 @@ namespace ObveTro.Tests
             return Http.SendAsync(request).Result;
         }
 
-        public JToken Get(string path) { return Call(HttpMethod.Get, path, null); }
         public T Get<T>(string path) { return JsonConvert.DeserializeObject<T>(Text(HttpMethod.Get, path, null)); }
         public JToken Post(string path, object body) { return Call(HttpMethod.Post, path, body); }
         public JToken Put(string path, object body) { return Call(HttpMethod.Put, path, body); }
@@ -77,7 +74,7 @@ namespace ObveTro.Tests
         }
 
         /// <summary>The answer's body; a failed status throws with it.</summary>
-        public string Text(HttpMethod method, string path, object body)
+        string Text(HttpMethod method, string path, object body)
         {
             var response = Send(method, path, body);
             string text = response.Content.ReadAsStringAsync().Result;
