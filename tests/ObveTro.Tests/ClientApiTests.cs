@@ -1,10 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Net;
 using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Text;
 using ObveTro.Areas.Client.Controllers;
+using Newtonsoft.Json;
 using ObveTro.Models;
 using Xunit;
 
@@ -64,11 +66,22 @@ namespace ObveTro.Tests
             api.Delete("/Client/api/CliProducts/" + chairs.CartId);
             Assert.Equal(lamp.Name, Assert.Single(api.Get<List<Cart>>("/Client/api/Cart/" + customer.CustomerId)).Name);
 
-            var empty = new HttpRequestMessage(HttpMethod.Delete, api.Address + "/Client/api/Cart");
-            empty.Headers.Authorization = new AuthenticationHeaderValue("Basic",
-                Convert.ToBase64String(Encoding.UTF8.GetBytes(customer.Email + ":client1:" + customer.CustomerId)));
-            Assert.True(api.Http.SendAsync(empty).Result.IsSuccessStatusCode);
+            Func<string, HttpResponseMessage> empty = credentials =>
+            {
+                var request = new HttpRequestMessage(HttpMethod.Delete, api.Address + "/Client/api/Cart");
+                if (credentials != null)
+                    request.Headers.Authorization = new AuthenticationHeaderValue("Basic", Convert.ToBase64String(Encoding.UTF8.GetBytes(credentials)));
+                return api.Http.SendAsync(request).Result;
+            };
+            var other = Customer();
+            Assert.Equal(HttpStatusCode.Unauthorized, empty(other.Email + ":client1:" + customer.CustomerId).StatusCode);
+            Assert.False(empty(null).IsSuccessStatusCode);
+            Assert.Single(api.Get<List<Cart>>("/Client/api/Cart/" + customer.CustomerId));
+            Assert.True(empty(customer.Email + ":client1:" + customer.CustomerId).IsSuccessStatusCode);
             Assert.Null(api.Get<List<Cart>>("/Client/api/Cart/" + customer.CustomerId));
+
+            var unknown = new StringContent(JsonConvert.SerializeObject(new { customer.CustomerId, ProductId = Guid.NewGuid(), Quantity = 1 }), Encoding.UTF8, "application/json");
+            Assert.False(api.Http.PostAsync(api.Address + "/Client/api/Cart", unknown).Result.IsSuccessStatusCode);
         }
 
         [DbFact]

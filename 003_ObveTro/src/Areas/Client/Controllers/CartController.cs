@@ -64,9 +64,8 @@ namespace ObveTro.Areas.Client.Controllers
             catch (Exception e)
             {
                 var error = e.Message;
-
+                throw;
             }
-            return null;
         }
         [HttpDelete]
         public void Delete([FromBody]dynamic value)
@@ -80,7 +79,8 @@ namespace ObveTro.Areas.Client.Controllers
                 string c = s.Split(':')[2];
                 Guid id = Guid.Parse(c);
 
-
+                if (Security.ValidateUser(username, password) != id)
+                    throw new HttpResponseException(HttpStatusCode.Unauthorized);
 
                 var carts = _db.Carts.Where(m => m.CustomerId == id).ToList();
 
@@ -102,8 +102,14 @@ namespace ObveTro.Areas.Client.Controllers
             catch (Exception e)
             {
                 var error = e.Message;
-
+                throw;
             }
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            _db.Dispose();
+            base.Dispose(disposing);
         }
     }
 }
