@@ -109,6 +109,15 @@ namespace ObveTro.Tests
             Assert.Equal("LIC-2", read.Driver.LicenseId);
             Assert.Equal(new[] { c.Name }, read.Driver.VehicleCategories.Select(v => v.Name));
             Assert.Contains(api.Get<List<Employee>>("/Admin/api/AdEmployees"), e => e.EmployeeId == employee.EmployeeId);
+
+            // A category that cannot be written fails the update and leaves the categories as they were.
+            Assert.ThrowsAny<Exception>(() => api.Put("/Admin/api/AdEmployees/" + employee.EmployeeId, new
+            {
+                employee.EmployeeId, employee.Name, Surname = "Nou", employee.Nif, employee.BirthDate, employee.Email,
+                employee.Password, employee.ActiveUser, Profile = 5,
+                Driver = new { LicenseId = "LIC-2", Active = true, VehicleCategories = new[] { new { b.VehicleCategoryId }, new { b.VehicleCategoryId } } }
+            }));
+            Assert.Equal(new[] { c.Name }, api.Get<Employee>("/Admin/api/AdEmployees/" + employee.EmployeeId).Driver.VehicleCategories.Select(v => v.Name));
         }
 
         [DbFact]

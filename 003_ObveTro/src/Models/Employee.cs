@@ -74,6 +74,7 @@ namespace ObveTro.Models
                     SqlCommand cmd = new SqlCommand("DELETE FROM Drivers WHERE DriverId =@DriverId", cnn);
                     cmd.Parameters.AddWithValue("@DriverId", employee.EmployeeId);
                     cnn.Open();
+                    cmd.Transaction = cnn.BeginTransaction();
                     cmd.ExecuteNonQuery();
                     // Only profiles 3 through 7 get a driver row; any other profile is left with
                     // none, because the delete above has already run.
@@ -97,12 +98,14 @@ namespace ObveTro.Models
                         cmd.Parameters.AddWithValue("@Active", active);
                         cmd.ExecuteNonQuery();
                     }
+                    cmd.Transaction.Commit();
                     cnn.Close();
                 }
                 catch (Exception ex) {
-                  // Any failure in the delete or insert is caught here and not passed on, so the
-                  // caller has no way to tell that the update failed.
+                  // A failure in the delete or insert leaves the transaction uncommitted, so both
+                  // are undone when the connection closes, and it is passed on to the caller.
                   String s = ex.Message;
+                  throw;
                 }
            }
         }
@@ -128,6 +131,7 @@ namespace ObveTro.Models
                   SqlCommand cmd = new SqlCommand("DELETE FROM DriverCategories WHERE DriverId = @DriverId", cnn);
                   cmd.Parameters.AddWithValue("@DriverId", employee.EmployeeId);
                   cnn.Open();
+                  cmd.Transaction = cnn.BeginTransaction();
                    cmd.ExecuteNonQuery();
                   // Previous categories are always removed, but new ones are written only for
                   // profiles 3 through 7, the same range updateDriver uses.
@@ -148,10 +152,13 @@ namespace ObveTro.Models
                           cmd.ExecuteNonQuery();
                     }
                   }
+                  cmd.Transaction.Commit();
                   cnn.Close();
                 }
                 catch (Exception ex) {
+                  // Uncommitted: the delete and the inserts are undone together.
                   Exception error = ex;
+                  throw;
                 }
             }
         }
