@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Web;
 
 namespace ObveTro.Models
@@ -6,12 +7,12 @@ namespace ObveTro.Models
     public class Aux
     {
         /// <summary>
-        /// Parses a stored coordinate string by turning dots into commas, so it depends on a comma
-        /// decimal separator in the current culture.
+        /// Parses a stored coordinate string whose decimal separator is a dot or a comma, whatever the
+        /// current culture.
         /// </summary>
         public static double ConverStringPositionToDouble(string position)
         {
-            return double.Parse(position.Replace(@".", ","));
+            return double.Parse(position.Replace(@",", "."), CultureInfo.InvariantCulture);
         }
     }
 }

@@ -174,7 +174,7 @@ namespace ObveTro.Models
         private void GenerateStoreRoutes(List<TransportOrder> TransportOrders)
         {
             // Any failure here, including a coordinate that fails to parse in CalculateDistance,
-            // is recorded in Errors and ends this step, leaving later orders without StoreRoutes.
+            // is recorded in Errors and passed on, so no routes are computed without StoreRoutes.
             try
             {
                 List<Store> stores = _db.Stores.Where(m => m.Active == true).ToList<Store>();
@@ -203,6 +203,7 @@ namespace ObveTro.Models
             catch (Exception e)
             {
                 Errors.Add("Error al Pas 2" + e.Message);
+                throw;
             }
         }
 
@@ -379,6 +380,7 @@ namespace ObveTro.Models
             while (TransportOrders.Count(m => m.Assigned == false && m.CapableVehicles != null && m.CapableVehicles.Count > 0) > 0)
             {
                 List<TimeToDestination> timeOrderTr;
+                bool assigned = false;
 
                 //Mirem les comandes de transport que les llistem per temps
                 foreach (TransportRoute tr in TransportRoutes)
@@ -396,10 +398,10 @@ namespace ObveTro.Models
                         //Actualitzem la ruta i la comanda de transport acceptada per la ruta
                         TimeToDestination ttd = tr.NextDestinations.First();
                         ttd.TransportOrder.Assigned = true;
+                        assigned = true;
 
-                        // Stop time is counted again here on top of ttd.Time, which already
-                        // includes StopNumbers * AverageTimeStop.
-                        int time = tr.Minutes + ttd.Time + AverageTimeStop * tr.StopNumbers;
+                        // ttd.Time already includes StopNumbers * AverageTimeStop.
+                        int time = tr.Minutes + ttd.Time;
                         // Estimated time is today's midnight plus minutes; with Minutes 480, Time
                         // 50 and no stops it is 09:10.
                         ttd.TransportOrder.EstimatedDate = DateTime.Now.Date.AddMinutes(time);
@@ -411,22 +413,28 @@ namespace ObveTro.Models
                         tr.StopNumbers += 1;
                         tr.Latitude = Aux.ConverStringPositionToDouble(ttd.TransportOrder.Order.Customer.Latitude);
                         tr.Longitude = Aux.ConverStringPositionToDouble(ttd.TransportOrder.Order.Customer.Longitude);
-                        // Only travel time is added to the route clock; stop time is not
-                        // accumulated here.
-                        tr.Minutes = tr.Minutes + ttd.Time;
+                        // Only travel time is added to the route clock: the stop time in ttd.Time,
+                        // which the next ttd.Time counts again, is taken off.
+                        tr.Minutes = tr.Minutes + ttd.Time - AverageTimeStop * (tr.StopNumbers - 1);
                         tr.NextDestinations = null;
 
                         //Actualitzem els OrderDetails per saber el Magatzem que repartirà cada producte
+                        // StoreRoutes is sorted by distance: the products come from the nearest store with the stock.
+                        Guid storeId = ttd.TransportOrder.StoreRoutes.First(m => m.StoreCapable).Store.StoreId;
                         foreach (OrderDetail od in ttd.TransportOrder.OrderDetails)
                         {
                             //Reduïm l'estoc del magatzem i marquem a la comanda de quin magatzem es borren els productes.
-                            UpdateProductItems(Stocks, ttd.TransportOrder.OrderDetails, tr.Store.StoreId);
-                            od.StoreId = tr.Store.StoreId;
+                            UpdateProductItems(Stocks, new List<OrderDetail> { od }, storeId);
+                            od.StoreId = storeId;
                         }
 
                     }
 
                 }
+
+                // Orders that no route has room for, or that no store has the stock for, stay unassigned.
+                if (!assigned)
+                    break;
 
             }
         }
@@ -439,9 +447,13 @@ namespace ObveTro.Models
             //Busquem la comanda externa o eprema també i després mirem quina arriba primer
             foreach (TransportOrder ot in orderTransports)
             {
-                // Only unassigned orders this route's vehicle can carry; capacity already used on
-                // the route is not checked.
-                if (ot.Assigned == false && ot.CapableVehicles != null && ot.CapableVehicles.Contains(transportRoute.Vehicle.Vehicle))
+                // Only unassigned orders this route's vehicle can carry in the room left on the
+                // route, and that a store has the stock for.
+                Vehicle vehicle = transportRoute.Vehicle.Vehicle;
+                if (ot.Assigned == false && ot.CapableVehicles != null && ot.CapableVehicles.Contains(vehicle)
+                    && transportRoute.Weight + ot.Weight <= vehicle.MaxWeight * 1000
+                    && transportRoute.Volume + ot.Volume <= vehicle.MaxWidth * vehicle.MaxHeight * vehicle.MaxDepth
+                    && ot.StoreRoutes.Any(m => m.StoreCapable))
                 {
                     ttd = new TimeToDestination();
                     ttd.Distance = CalculateDistance(ot, transportRoute, 'M');
@@ -493,10 +505,8 @@ namespace ObveTro.Models
         //Calcula la distància d'una comanda a una ruta
         private double CalculateDistance(TransportOrder ot, TransportRoute ruta, char unit)
         {
-            // Dots become commas before parsing, so this only reads correctly under a culture
-            // whose decimal separator is a comma.
-            double latitude1 = double.Parse(ot.Order.Customer.Latitude.Replace(@".", ","));
-            double longitude1 = double.Parse(ot.Order.Customer.Longitude.Replace(@".", ","));
+            double latitude1 = Aux.ConverStringPositionToDouble(ot.Order.Customer.Latitude);
+            double longitude1 = Aux.ConverStringPositionToDouble(ot.Order.Customer.Longitude);
             double latitude2 = ruta.Latitude;
             double longitude2 = ruta.Longitude;
 
@@ -508,10 +518,10 @@ namespace ObveTro.Models
         {
             try
             {
-                double latitude1 = double.Parse(ot.Order.Customer.Latitude.Replace(@".", ","));
-                double longitude1 = double.Parse(ot.Order.Customer.Longitude.Replace(@".", ","));
-                double latitude2 = double.Parse(store.Latitude.Replace(@".", ","));
-                double longitude2 = double.Parse(store.Longitude.Replace(@".", ","));
+                double latitude1 = Aux.ConverStringPositionToDouble(ot.Order.Customer.Latitude);
+                double longitude1 = Aux.ConverStringPositionToDouble(ot.Order.Customer.Longitude);
+                double latitude2 = Aux.ConverStringPositionToDouble(store.Latitude);
+                double longitude2 = Aux.ConverStringPositionToDouble(store.Longitude);
 
                 return CalculateDistance(latitude1, longitude1, latitude2, longitude2, unit);
             }
