@@ -44,8 +44,8 @@ namespace ObveTro.Models
                 catch (Exception ex)
                 {
                     string y = ex.Message;
+                    throw;
                 }
-                return null;
             }
         }
 
@@ -82,8 +82,8 @@ namespace ObveTro.Models
                 catch (Exception ex)
                 {
                     string y = ex.Message;
+                    throw;
                 }
-                return null;
             }
            
         }

@@ -3,6 +3,7 @@ using ObveTro.Models;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Net;
 using System.Web.Http;
 
 namespace ObveTro.Areas.Admin.Controllers
@@ -36,6 +37,8 @@ namespace ObveTro.Areas.Admin.Controllers
         {
             Customer customer = JsonConvert.DeserializeObject<Customer>(value.ToString());
             Customer customerOriginal = _db.Customers.Find(id);
+            if (customerOriginal == null)
+                throw new HttpResponseException(HttpStatusCode.NotFound);
             _db.Entry(customerOriginal).CurrentValues.SetValues(customer);
             _db.SaveChanges();
         }

@@ -29,6 +29,7 @@ namespace ObveTro.Areas.Admin.Controllers
             catch (Exception e)
             {
                 string s = e.Message;
+                throw;
             }
             return stock;
         }
@@ -62,5 +63,11 @@ namespace ObveTro.Areas.Admin.Controllers
         }
 
         DbContextAPI _db = new DbContextAPI();
+
+        protected override void Dispose(bool disposing)
+        {
+            _db.Dispose();
+            base.Dispose(disposing);
+        }
     }
 }

@@ -22,7 +22,7 @@ namespace ObveTro.Areas.Admin.Controllers
             }catch(Exception ex)
             {
                 string msg = ex.Message;
-                return null;
+                throw;
             }
         }
     }

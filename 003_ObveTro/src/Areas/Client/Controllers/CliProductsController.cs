@@ -3,6 +3,7 @@ namespace ObveTro.Areas.Client.Controllers
     using System;
     using System.Collections.Generic;
     using System.Linq;
+    using System.Net;
     using System.Net.Http;
     using System.Web.Http;
     using System.Data.Entity;
@@ -48,6 +49,8 @@ namespace ObveTro.Areas.Client.Controllers
         public void Delete(Guid id)
         {
             Cart cart = _db.Carts.Find(id);
+            if (cart == null)
+                throw new HttpResponseException(HttpStatusCode.NotFound);
             _db.Carts.Remove(cart);
             _db.SaveChanges();
         }

@@ -36,6 +36,7 @@ namespace ObveTro.Areas.Client.Controllers
        
         protected override void Dispose(bool disposing)
         {
+            _db.Dispose();
             base.Dispose(disposing);
         }
     }

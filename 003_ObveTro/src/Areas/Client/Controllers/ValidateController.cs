@@ -21,7 +21,7 @@ namespace ObveTro.Areas.Client.Controllers
             catch (Exception ex)
             {
                 string msg = ex.Message;
-                return null;
+                throw;
             }
         }
     }
