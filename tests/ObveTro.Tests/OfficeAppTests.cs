@@ -45,6 +45,13 @@ namespace ObveTro.Tests
 
         static void AssertRedirect(ActionResult result) { Assert.Equal("Index", Assert.IsType<RedirectToRouteResult>(result).RouteValues["action"]); }
 
+        /// <summary>A form the service refused comes back with a message instead of going to the list.</summary>
+        static void AssertRefused(Controller controller, ActionResult result)
+        {
+            Assert.IsType<ViewResult>(result);
+            Assert.False(controller.ModelState.IsValid);
+        }
+
         [DbFact]
         public void B0_An_employee_signs_in_and_every_screen_renders()
         {
@@ -96,6 +103,9 @@ namespace ObveTro.Tests
             var stock = Assert.Single(details.Stocks);
             Assert.Equal((store.Name, 6), (stock.store.Name, stock.Items));
             Assert.Equal(30, Model<M.Product>(await controller.Edit(product.ProductId)).UnitPrice);
+
+            AssertRefused(controller = new ProductsController(), controller.Create(new M.Product { Width = 1 }));
+            AssertRefused(controller = new ProductsController(), controller.Edit(new M.Product { ProductId = product.ProductId, UnitPrice = 1 }));
         }
 
         [DbFact]
@@ -114,6 +124,9 @@ namespace ObveTro.Tests
             office.Api.Post("/Admin/api/AdStocks", new { store.StoreId, product.ProductId, Items = 9 });
             var stock = Assert.Single(Model<List<M.Stock>>(await controller.Details(store.StoreId)));
             Assert.Equal((product.Name, 9), (stock.product.Name, stock.Items));
+
+            AssertRefused(controller = new StoresController(), controller.Create(new M.Store { Address = "Diagonal 1", City = "Barcelona", Country = "ES" }));
+            AssertRefused(controller = new StoresController(), controller.Edit(Guid.NewGuid(), new M.Store { StoreId = Guid.NewGuid(), Name = name }));
         }
 
         [DbFact]
@@ -126,10 +139,17 @@ namespace ObveTro.Tests
             Assert.Contains(((SelectList)controller.ViewBag.ProductId).Items.Cast<M.Product>(), p => p.ProductId == product.ProductId);
             Assert.Contains(((SelectList)controller.ViewBag.StoreId).Items.Cast<M.Store>(), s => s.StoreId == store.StoreId);
 
-            AssertRedirect(controller.Create(new M.Stock { ProductId = product.ProductId, StoreId = store.StoreId, Items = 4 }));
-            AssertRedirect(controller.Create(new M.Stock { ProductId = product.ProductId, StoreId = store.StoreId, Items = 1 }));
+            AssertRedirect(await controller.Create(new M.Stock { ProductId = product.ProductId, StoreId = store.StoreId, Items = 4 }));
+            AssertRedirect(await controller.Create(new M.Stock { ProductId = product.ProductId, StoreId = store.StoreId, Items = 1 }));
             var row = Model<List<M.Stock>>(await controller.Index()).Single(s => s.ProductId == product.ProductId);
             Assert.Equal((product.Name, 5), (row.product.Name, row.Items));
+
+            // A quantity that is not a number keeps the form, with its drop-downs, and adds nothing.
+            var invalid = new StocksController();
+            invalid.ModelState.AddModelError("Items", "El valor no és vàlid.");
+            Assert.IsType<ViewResult>(await invalid.Create(new M.Stock { ProductId = product.ProductId, StoreId = store.StoreId }));
+            Assert.NotNull(invalid.ViewBag.StoreId);
+            Assert.Equal(5, Model<List<M.Stock>>(await controller.Index()).Single(s => s.ProductId == product.ProductId).Items);
         }
 
         [DbFact]
@@ -158,9 +178,11 @@ namespace ObveTro.Tests
             edit.Driver.LicenseId = "L-2";
             edit.Driver.VehicleCategories = null; // as the form posts it: categories come as ids
             edit.Driver.Employee = null;
-            AssertRedirect(controller.Edit(edit.EmployeeId, edit, new[] { c.VehicleCategoryId }));
+            AssertRedirect(await controller.Edit(edit.EmployeeId, edit, new[] { c.VehicleCategoryId }));
             var read = office.Api.Get<ObveTro.Models.Employee>("/Admin/api/AdEmployees/" + anna.EmployeeId);
             Assert.Equal(("L-2", c.Name), (read.Driver.LicenseId, read.Driver.VehicleCategories.Single().Name));
+
+            AssertRefused(controller = new EmployeesController(), controller.Create(new M.Employee { Name = "Sense", Surname = surname, Profile = 2 }, null));
         }
 
         [DbFact]

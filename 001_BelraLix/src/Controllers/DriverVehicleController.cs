@@ -49,7 +49,8 @@ namespace BelraLix.Controllers
             }
             catch
             {
-                return View();
+                // The partial says that today's pairs could not be generated.
+                return PartialView("_PartialDriverVehicle", null);
             }
         }
 

@@ -23,7 +23,7 @@ namespace BelraLix.Controllers
             }
             catch (Exception ex)
             {
-                return View();
+                throw;
             }               
         }
 
@@ -79,8 +79,9 @@ namespace BelraLix.Controllers
                                 });
                         }
                     }
-                    InsertNewEmployee(employee);
-                    return RedirectToAction("Index");
+                    if (InsertNewEmployee(employee).IsSuccessStatusCode)
+                        return RedirectToAction("Index");
+                    ModelState.AddModelError("", "El servei no ha desat l'empleat.");
                 }                
             }
             catch
@@ -118,7 +119,7 @@ namespace BelraLix.Controllers
 
         // POST: Employees/Edit/5
         [HttpPost]
-        public ActionResult Edit(Guid id, Employee employee, Guid[] VehicleCategories)
+        public async Task<ActionResult> Edit(Guid id, Employee employee, Guid[] VehicleCategories)
         {
             try
             {
@@ -137,19 +138,20 @@ namespace BelraLix.Controllers
                                 });
                         }
                     }
-                    UpdateEmployeeById(employee);
-                    return RedirectToAction("Index");
+                    if (UpdateEmployeeById(employee).IsSuccessStatusCode)
+                        return RedirectToAction("Index");
+                    ModelState.AddModelError("", "El servei no ha desat l'empleat.");
                 }
             }
             catch (Exception ex)
             {
                 string Message = ex.Message;
-                List<VehicleCategory> vehicleCategories = GetVehicleCategoriesAsync().Result;
+                List<VehicleCategory> vehicleCategories = await GetVehicleCategoriesAsync();
                 ViewBag.vehicleCategory = vehicleCategories;
                 ViewBag.Profile = SecurityProfiles.getSecurityProfiles(employee.Profile);
                 return View();
             }
-            List<VehicleCategory> vehicleCategories2 = GetVehicleCategoriesAsync().Result;
+            List<VehicleCategory> vehicleCategories2 = await GetVehicleCategoriesAsync();
             ViewBag.vehicleCategory = vehicleCategories2;
             ViewBag.Profile = SecurityProfiles.getSecurityProfiles(employee.Profile);
             return View();            

@@ -44,12 +44,13 @@ namespace BelraLix.Controllers
             {
                 if (ModelState.IsValid)
                 {
-                    // The POST result is awaited only for completion, not success: a non-success
-                    // status from the service still redirects to Index.
+                    // A non-success status from the service keeps the form, with a message.
                     var task = InsertNewProduct(product);
                     Task.WaitAll(task);
 
-                    return RedirectToAction("Index");
+                    if (task.Result.IsSuccessStatusCode)
+                        return RedirectToAction("Index");
+                    ModelState.AddModelError("", "El servei no ha desat el producte.");
                 }
 
             }
@@ -80,12 +81,13 @@ namespace BelraLix.Controllers
                 if (ModelState.IsValid)
                 {
                     var task = UpdateProductById(product);
-                    // Blocks the request thread until the PUT finishes; the response status is
-                    // never checked, so a rejected update still redirects to Index as if it
-                    // succeeded.
+                    // Blocks the request thread until the PUT finishes; a rejected update keeps
+                    // the form, with a message.
                     Task.WaitAll(task);
 
-                    return RedirectToAction("Index");
+                    if (task.Result.IsSuccessStatusCode)
+                        return RedirectToAction("Index");
+                    ModelState.AddModelError("", "El servei no ha desat el producte.");
                 }
             }
             catch

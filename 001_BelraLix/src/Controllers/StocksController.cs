@@ -62,20 +62,20 @@ namespace BelraLix.Controllers
         /// <returns></returns>
         // POST: Stock/Create
         [HttpPost]
-        public ActionResult Create(Stock stock)
+        public async Task<ActionResult> Create(Stock stock)
         {
             try
             {
                 if (ModelState.IsValid)
                 {
-                    // The service's response is not inspected here, so a reply with an error
-                    // status still leads to the Index redirect below.
-                    InsertNewStock(stock);
+                    if (InsertNewStock(stock).IsSuccessStatusCode)
+                        return RedirectToAction("Index");
+                    ModelState.AddModelError("", "El servei no ha desat l'estoc.");
                 }
 
-                // Both a valid and an invalid model end here, so an invalid entry is sent to the
-                // list instead of back to the form.
-                return RedirectToAction("Index");
+                // An invalid entry, or one the service refused, goes back to the form (with its
+                // drop-downs) and its messages.
+                return await Create();
             }
             catch
             {

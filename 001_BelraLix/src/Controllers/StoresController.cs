@@ -45,8 +45,10 @@ namespace BelraLix.Controllers
             // lost.
             try
             {
-                InsertNewStore(store);
-                return RedirectToAction("Index");
+                if (InsertNewStore(store).IsSuccessStatusCode)
+                    return RedirectToAction("Index");
+                ModelState.AddModelError("", "El servei no ha desat el magatzem.");
+                return View(store);
             }
             catch
             {
@@ -71,8 +73,9 @@ namespace BelraLix.Controllers
                 // When validation fails the form is shown again with no model.
                 if (ModelState.IsValid)
                 {
-                    UpdateStoreById(store);
-                    return RedirectToAction("Index");
+                    if (UpdateStoreById(store).IsSuccessStatusCode)
+                        return RedirectToAction("Index");
+                    ModelState.AddModelError("", "El servei no ha desat el magatzem.");
                 }
             }
             catch
@@ -109,7 +112,7 @@ namespace BelraLix.Controllers
 
         /// <summary>
         /// Blocks on .Result, so a failed or unreachable service surfaces as an exception; a
-        /// non-success status code is returned, not thrown, and Create ignores it.
+        /// non-success status code is returned, not thrown, and Create shows it on the form.
         /// </summary>
         public HttpResponseMessage InsertNewStore(Store store)
         {
