@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Data.Entity;
 using System.Linq;
+using System.Net;
 using System.Web.Http;
 
 namespace ObveTro.Areas.Admin.Controllers
@@ -54,6 +55,8 @@ namespace ObveTro.Areas.Admin.Controllers
         {
             Employee emp = JsonConvert.DeserializeObject<Employee>(value.ToString());
             Employee empOriginal = _db.Employees.Find(id);
+            if (empOriginal == null)
+                throw new HttpResponseException(HttpStatusCode.NotFound);
             _db.Entry(empOriginal).CurrentValues.SetValues(emp);
             _db.SaveChanges();
             Employee.updateDriver(emp);

@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Data.Entity;
 using System.Linq;
+using System.Net;
 using System.Web.Http;
 
 namespace ObveTro.Areas.Admin.Controllers
@@ -39,6 +40,8 @@ namespace ObveTro.Areas.Admin.Controllers
         {
             Order order = _db.Orders.Include("OrderDetails")
                 .Where(m => m.OrderId == id).FirstOrDefault();
+            if (order == null)
+                throw new HttpResponseException(HttpStatusCode.NotFound);
             _db.Orders.Remove(order);
             _db.SaveChanges();
         }

@@ -3,6 +3,7 @@ using ObveTro.Models;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Net;
 using System.Web.Http;
 
 namespace ObveTro.Areas.Admin.Controllers
@@ -37,6 +38,8 @@ namespace ObveTro.Areas.Admin.Controllers
         {
             Product product = JsonConvert.DeserializeObject<Product>(value.ToString());
             Product productOriginal = _db.Products.Find(id);
+            if (productOriginal == null)
+                throw new HttpResponseException(HttpStatusCode.NotFound);
             _db.Entry(productOriginal).CurrentValues.SetValues(product);
             _db.SaveChanges();
         }

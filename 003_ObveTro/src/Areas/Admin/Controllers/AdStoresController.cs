@@ -3,6 +3,7 @@ using ObveTro.Models;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Net;
 using System.Web.Http;
 
 namespace ObveTro.Areas.Admin.Controllers
@@ -37,6 +38,8 @@ namespace ObveTro.Areas.Admin.Controllers
         {
             var store = JsonConvert.DeserializeObject<Store>(value.ToString());
             var storeOrig =_db.Stores.Find(id);
+            if (storeOrig == null)
+                throw new HttpResponseException(HttpStatusCode.NotFound);
             _db.Entry(storeOrig).CurrentValues.SetValues(store);
             _db.SaveChanges();
         }

@@ -3,6 +3,7 @@ using ObveTro.Models;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Net;
 using System.Web;
 using System.Web.Http;
 
@@ -34,6 +35,8 @@ namespace ObveTro.Areas.Admin.Controllers
         {
             var category = JsonConvert.DeserializeObject<VehicleCategory>(value.ToString());
             var categoryDb = _db.VehicleCategories.Find(id);
+            if (categoryDb == null)
+                throw new HttpResponseException(HttpStatusCode.NotFound);
             _db.Entry(categoryDb).CurrentValues.SetValues(category);
             _db.SaveChanges();
 

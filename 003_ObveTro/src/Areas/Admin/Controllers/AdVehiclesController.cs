@@ -3,6 +3,7 @@ using ObveTro.Models;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Net;
 using System.Web;
 using System.Web.Http;
 
@@ -34,6 +35,8 @@ namespace ObveTro.Areas.Admin.Controllers
         {
             var vehicle = JsonConvert.DeserializeObject<Vehicle>(value.ToString());
             var vehicleDb = _db.Vehicles.Find(id);
+            if (vehicleDb == null)
+                throw new HttpResponseException(HttpStatusCode.NotFound);
             _db.Entry(vehicleDb).CurrentValues.SetValues(vehicle);
             _db.SaveChanges();
 
