@@ -110,7 +110,7 @@ namespace ObveTro.Tests
             Assert.Equal(new[] { c.Name }, read.Driver.VehicleCategories.Select(v => v.Name));
             Assert.Contains(api.Get<List<Employee>>("/Admin/api/AdEmployees"), e => e.EmployeeId == employee.EmployeeId);
 
-            // A category that cannot be written fails the update and leaves the categories as they were.
+            // A category given twice cannot be written: the update fails and leaves the categories as they were.
             Assert.ThrowsAny<Exception>(() => api.Put("/Admin/api/AdEmployees/" + employee.EmployeeId, new
             {
                 employee.EmployeeId, employee.Name, Surname = "Nou", employee.Nif, employee.BirthDate, employee.Email,

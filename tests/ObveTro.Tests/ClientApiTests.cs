@@ -5,8 +5,8 @@ using System.Net;
 using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Text;
-using ObveTro.Areas.Client.Controllers;
 using Newtonsoft.Json;
+using ObveTro.Areas.Client.Controllers;
 using ObveTro.Models;
 using Xunit;
 
