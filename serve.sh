@@ -1,7 +1,7 @@
 #!/bin/bash
 # Serves one of the web applications (an ASP.NET folder with Web.config, Global.asax and bin/) on
 # this machine: fastcgi-mono-server4 on 127.0.0.1:PORT+1000 behind nginx on 127.0.0.1:PORT.
-# Usage: ./serve.sh APPROOT [PORT]   e.g. ./serve.sh 003_ObveTro 8080 ; stops on Ctrl-C or SIGTERM.
+# Usage: ./serve.sh APPROOT [PORT]   e.g. ./serve.sh ObveTro 8080 ; stops on Ctrl-C or SIGTERM.
 # A missing App_Data/ObveTro.db is first created from App_Data/Schema.sql (the back end's database).
 set -e
 root=$(cd "$1" && pwd)

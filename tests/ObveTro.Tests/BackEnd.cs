@@ -126,7 +126,7 @@ namespace ObveTro.Tests
     public class BackEnd : Served
     {
         public BackEnd() : this(0) { }
-        internal BackEnd(int port) : base("003_ObveTro", "/Admin/api/AdProducts", port) { }
+        internal BackEnd(int port) : base("ObveTro", "/Admin/api/AdProducts", port) { }
     }
 }
 

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace ObveTro.Tests
 {
-    /// <summary>The client models library (002_GarvoZaModels).</summary>
+    /// <summary>The client models library (GarvoZa.Models).</summary>
     public class ClientModelsTests
     {
         [Fact]

@@ -98,7 +98,7 @@ namespace ObveTro.Tests
     /// <summary>The back end under a culture whose decimal separator is a dot.</summary>
     public class DotCultureBackEnd : Served
     {
-        public DotCultureBackEnd() : base("003_ObveTro", "/Admin/api/AdProducts", 0, config => config.Replace("ca-ES", "en-US")) { }
+        public DotCultureBackEnd() : base("ObveTro", "/Admin/api/AdProducts", 0, config => config.Replace("ca-ES", "en-US")) { }
     }
 
     /// <summary>A12 on a back end whose culture writes decimals with a dot.</summary>

@@ -24,7 +24,7 @@ namespace ObveTro.Tests
 
         public Office()
         {
-            App = new Served("001_BelraLix", "/Account/Login", 0, config => config.Replace("http://127.0.0.1:8080", Api.Address));
+            App = new Served("BelraLix", "/Account/Login", 0, config => config.Replace("http://127.0.0.1:8080", Api.Address));
         }
 
         public void Dispose()
