@@ -6,7 +6,7 @@ using Xunit;
 
 namespace ObveTro.Tests
 {
-    /// <summary>The Admin API jobs of ../shared/JOBS.md, over HTTP against the served back end.</summary>
+    /// <summary>The Admin API, over HTTP against the served back end.</summary>
     public class AdminApiTests : IClassFixture<BackEnd>
     {
         readonly BackEnd api;
@@ -14,7 +14,7 @@ namespace ObveTro.Tests
         public AdminApiTests(BackEnd api) { this.api = api; }
 
         [DbFact]
-        public void A1_Products_are_created_listed_read_and_updated()
+        public void Products_are_created_listed_read_and_updated()
         {
             api.Post("/Admin/api/AdProducts", new { Name = "Taula", Width = 80, Height = 75, Depth = 80, Weight = 12000, UnitPrice = 99.5, Active = true });
             api.Post("/Admin/api/AdProducts", new { Name = "Gelat", Width = 10, Height = 10, Depth = 10, Weight = 500, UnitPrice = 3.2, Refrigerated = true, Active = true });
@@ -30,7 +30,7 @@ namespace ObveTro.Tests
         }
 
         [DbFact]
-        public void A2_Product_detail_shows_its_stock_rows_and_their_stores()
+        public void Product_detail_shows_its_stock_rows_and_their_stores()
         {
             var product = Data.Product(api, Data.Unique("Armari"));
             var north = Data.Store(api, Data.Unique("Nord"), "41.40", "2.17");
@@ -45,7 +45,7 @@ namespace ObveTro.Tests
         }
 
         [DbFact]
-        public void A3_Stores_are_created_listed_read_and_updated()
+        public void Stores_are_created_listed_read_and_updated()
         {
             var store = Data.Store(api, Data.Unique("Magatzem"), "41.38", "2.17");
             Assert.Equal("41.38", api.Get<Store>("/Admin/api/AdStores/" + store.StoreId).Latitude);
@@ -55,7 +55,7 @@ namespace ObveTro.Tests
         }
 
         [DbFact]
-        public void A4_Stock_rows_are_added_to_and_listed_by_store()
+        public void Stock_rows_are_added_to_and_listed_by_store()
         {
             var product = Data.Product(api, Data.Unique("Llum"));
             var store = Data.Store(api, Data.Unique("Est"), "41.38", "2.18");
@@ -70,7 +70,7 @@ namespace ObveTro.Tests
         }
 
         [DbFact]
-        public void A5_Vehicles_are_created_listed_read_and_updated()
+        public void Vehicles_are_created_listed_read_and_updated()
         {
             var category = Data.Category(api, Data.Unique("B"));
             var store = Data.Store(api, Data.Unique("Oest"), "41.38", "2.10");
@@ -82,7 +82,7 @@ namespace ObveTro.Tests
         }
 
         [DbFact]
-        public void A6_Vehicle_categories_are_created_listed_read_and_updated()
+        public void Vehicle_categories_are_created_listed_read_and_updated()
         {
             var category = Data.Category(api, Data.Unique("C"));
             api.Put("/Admin/api/AdVehicleCategories/" + category.VehicleCategoryId, new { category.VehicleCategoryId, category.Name, Active = false });
@@ -90,7 +90,7 @@ namespace ObveTro.Tests
         }
 
         [DbFact]
-        public void A7_Employees_are_created_with_driver_and_categories_and_updated()
+        public void Employees_are_created_with_driver_and_categories_and_updated()
         {
             var b = Data.Category(api, Data.Unique("B"));
             var c = Data.Category(api, Data.Unique("C"));
@@ -121,7 +121,7 @@ namespace ObveTro.Tests
         }
 
         [DbFact]
-        public void A7_An_office_profile_keeps_no_driver_row()
+        public void An_office_profile_keeps_no_driver_row()
         {
             var b = Data.Category(api, Data.Unique("B"));
             var employee = Data.Employee(api, Data.Unique("conductor") + "@x.cat", 4, "LIC-3", b);
@@ -135,7 +135,7 @@ namespace ObveTro.Tests
         }
 
         [DbFact]
-        public void A8_A9_Customers_are_created_and_updated_and_their_details_list_their_orders()
+        public void Customers_are_created_and_updated_and_their_details_list_their_orders()
         {
             var customer = Data.Customer(api, Data.Unique("client") + "@x.cat", "41.39", "2.16");
             customer.City = "Sabadell";
@@ -149,7 +149,7 @@ namespace ObveTro.Tests
         }
 
         [DbFact]
-        public void A10_Orders_are_created_read_with_details_and_deleted()
+        public void Orders_are_created_read_with_details_and_deleted()
         {
             var customer = Data.Customer(api, Data.Unique("client") + "@x.cat", "41.39", "2.16");
             var product = Data.Product(api, Data.Unique("Sofa"));
@@ -163,7 +163,7 @@ namespace ObveTro.Tests
         }
 
         [DbFact]
-        public void A13_An_employee_signs_in_with_email_and_password()
+        public void An_employee_signs_in_with_email_and_password()
         {
             var b = Data.Category(api, Data.Unique("B"));
             var employee = Data.Employee(api, Data.Unique("oficina") + "@x.cat", 6, "LIC-4", b);

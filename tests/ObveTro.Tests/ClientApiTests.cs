@@ -12,7 +12,7 @@ using Xunit;
 
 namespace ObveTro.Tests
 {
-    /// <summary>The Client API jobs of ../shared/JOBS.md, on customers and products made through the Admin API.</summary>
+    /// <summary>The Client API, on customers and products made through the Admin API.</summary>
     public class ClientApiTests : IClassFixture<BackEnd>
     {
         readonly BackEnd api;
@@ -27,7 +27,7 @@ namespace ObveTro.Tests
         }
 
         [DbFact]
-        public void C1_Active_products_are_listed_with_stock_summed_over_stores()
+        public void Active_products_are_listed_with_stock_summed_over_stores()
         {
             var product = Data.Product(api, Data.Unique("Cadira"));
             var hidden = Data.Product(api, Data.Unique("Retirat"));
@@ -49,7 +49,7 @@ namespace ObveTro.Tests
         }
 
         [DbFact]
-        public void C2_The_cart_adds_lines_and_quantities_lists_names_and_is_emptied()
+        public void The_cart_adds_lines_and_quantities_lists_names_and_is_emptied()
         {
             var customer = Customer();
             var chair = Data.Product(api, Data.Unique("Cadira"));
@@ -85,7 +85,7 @@ namespace ObveTro.Tests
         }
 
         [DbFact]
-        public void C3_C6_An_order_is_made_from_the_cart_and_its_lines_are_read()
+        public void An_order_is_made_from_the_cart_and_its_lines_are_read()
         {
             var customer = Customer();
             var chair = Data.Product(api, Data.Unique("Cadira"));
@@ -104,7 +104,7 @@ namespace ObveTro.Tests
         }
 
         [DbFact]
-        public void C4_C5_Undelivered_orders_are_active_by_date_and_delivered_ones_historical()
+        public void Undelivered_orders_are_active_by_date_and_delivered_ones_historical()
         {
             var customer = Customer();
             var product = Data.Product(api, Data.Unique("Sofa"));
@@ -122,7 +122,7 @@ namespace ObveTro.Tests
         }
 
         [DbFact]
-        public void C7_A_customer_signs_in_with_email_and_password()
+        public void A_customer_signs_in_with_email_and_password()
         {
             var customer = Customer();
             var user = api.Post("/Client/api/Validate", new { UserName = customer.Email, Password = "client1" }).ToObject<WebUser>();

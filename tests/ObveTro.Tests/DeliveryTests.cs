@@ -6,7 +6,7 @@ using Xunit;
 
 namespace ObveTro.Tests
 {
-    /// <summary>A11: today's driver-vehicle pairs, on a back end of its own (pairs are made once a day).</summary>
+    /// <summary>Today's driver-vehicle pairs, on a back end of its own (pairs are made once a day).</summary>
     public class DriverVehicleTests : IClassFixture<BackEnd>
     {
         readonly BackEnd api;
@@ -14,7 +14,7 @@ namespace ObveTro.Tests
         public DriverVehicleTests(BackEnd api) { this.api = api; }
 
         [DbFact]
-        public void A11_Pairs_are_generated_once_a_day_giving_each_vehicle_the_driver_with_fewest_categories()
+        public void Pairs_are_generated_once_a_day_giving_each_vehicle_the_driver_with_fewest_categories()
         {
             var store = Data.Store(api, "Central", "41.3851", "2.1734");
             var b = Data.Category(api, "B");
@@ -40,7 +40,7 @@ namespace ObveTro.Tests
         }
     }
 
-    /// <summary>A12: today's delivery routes, on a back end of its own.</summary>
+    /// <summary>Today's delivery routes, on a back end of its own.</summary>
     public class RouteTests : IClassFixture<BackEnd>
     {
         readonly BackEnd api;
@@ -48,7 +48,7 @@ namespace ObveTro.Tests
         public RouteTests(BackEnd api) { this.api = api; }
 
         [DbFact]
-        public void A12_Routes_split_orders_by_transport_check_vehicles_and_stock_and_are_saved()
+        public void Routes_split_orders_by_transport_check_vehicles_and_stock_and_are_saved()
         {
             var store = Data.Store(api, "Central", "41.3851", "2.1734");
             var b = Data.Category(api, "B");
@@ -101,7 +101,7 @@ namespace ObveTro.Tests
         public DotCultureBackEnd() : base("ObveTro", "/Admin/api/AdProducts", 0, config => config.Replace("ca-ES", "en-US")) { }
     }
 
-    /// <summary>A12 on a back end whose culture writes decimals with a dot.</summary>
+    /// <summary>Delivery routes on a back end whose culture writes decimals with a dot.</summary>
     public class RouteLoadTests : IClassFixture<DotCultureBackEnd>
     {
         readonly DotCultureBackEnd api;
@@ -109,7 +109,7 @@ namespace ObveTro.Tests
         public RouteLoadTests(DotCultureBackEnd api) { this.api = api; }
 
         [DbFact]
-        public void A12_A_route_takes_what_its_vehicle_can_still_carry_from_the_nearest_store_with_stock()
+        public void A_route_takes_what_its_vehicle_can_still_carry_from_the_nearest_store_with_stock()
         {
             var home = Data.Store(api, "Base", "41.3851", "2.1734");
             var other = Data.Store(api, "Nord", "41.4500", "2.2000");

@@ -34,7 +34,7 @@ namespace ObveTro.Tests
         }
     }
 
-    /// <summary>The office app's jobs B0 to B5 of ../shared/JOBS.md.</summary>
+    /// <summary>The office app: sign-in and screens over HTTP, its controllers in-process.</summary>
     public class OfficeAppTests : IClassFixture<Office>
     {
         readonly Office office;
@@ -53,7 +53,7 @@ namespace ObveTro.Tests
         }
 
         [DbFact]
-        public void B0_An_employee_signs_in_and_every_screen_renders()
+        public void An_employee_signs_in_and_every_screen_renders()
         {
             var employee = Data.Employee(office.Api, Data.Unique("oficina") + "@x.cat", 2, "");
             var browser = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false, CookieContainer = new CookieContainer() });
@@ -86,7 +86,7 @@ namespace ObveTro.Tests
         }
 
         [DbFact]
-        public async Task B1_Products_are_listed_created_edited_and_show_their_stock()
+        public async Task Products_are_listed_created_edited_and_show_their_stock()
         {
             var controller = new ProductsController();
             string name = Data.Unique("Cadira");
@@ -109,7 +109,7 @@ namespace ObveTro.Tests
         }
 
         [DbFact]
-        public async Task B2_Stores_are_listed_created_edited_and_show_their_stock()
+        public async Task Stores_are_listed_created_edited_and_show_their_stock()
         {
             var controller = new StoresController();
             string name = Data.Unique("Nord");
@@ -130,7 +130,7 @@ namespace ObveTro.Tests
         }
 
         [DbFact]
-        public async Task B3_Stock_is_added_from_the_product_and_store_lists()
+        public async Task Stock_is_added_from_the_product_and_store_lists()
         {
             var controller = new StocksController();
             var product = Data.Product(office.Api, Data.Unique("Taula"));
@@ -153,7 +153,7 @@ namespace ObveTro.Tests
         }
 
         [DbFact]
-        public async Task B4_Employees_are_created_and_edited_with_driver_data_and_listed_by_surname_then_name()
+        public async Task Employees_are_created_and_edited_with_driver_data_and_listed_by_surname_then_name()
         {
             var controller = new EmployeesController();
             var b = Data.Category(office.Api, Data.Unique("B"));
@@ -186,7 +186,7 @@ namespace ObveTro.Tests
         }
 
         [DbFact]
-        public async Task B5_Todays_drivers_and_vehicles_are_paired_from_the_create_page()
+        public async Task Todays_drivers_and_vehicles_are_paired_from_the_create_page()
         {
             var controller = new DriverVehicleController();
             var store = Data.Store(office.Api, Data.Unique("Base"), "41.38", "2.17");
