@@ -12,7 +12,7 @@ namespace ObveTro.Models
         /// </summary>
         public static double ConverStringPositionToDouble(string position)
         {
-            return double.Parse(position.Replace(@",", "."), CultureInfo.InvariantCulture);
+            return double.Parse(position.Replace(",", "."), CultureInfo.InvariantCulture);
         }
     }
 }

@@ -66,47 +66,39 @@ namespace ObveTro.Models
         {
             using (var cnn = new SqlConnection(ConfigurationManager.ConnectionStrings["DefaultConnection1"].ConnectionString))
             {
-                try
+                // The existing row is deleted before any insert, so calling this again for the
+                // same employee replaces the driver data instead of adding a duplicate row.
+                SqlCommand cmd = new SqlCommand("DELETE FROM Drivers WHERE DriverId =@DriverId", cnn);
+                cmd.Parameters.AddWithValue("@DriverId", employee.EmployeeId);
+                cnn.Open();
+                // A failure in the delete or insert leaves the transaction uncommitted, so both are
+                // undone when the connection closes, and it is passed on to the caller.
+                cmd.Transaction = cnn.BeginTransaction();
+                cmd.ExecuteNonQuery();
+                // Only profiles 3 through 7 get a driver row; any other profile is left with
+                // none, because the delete above has already run.
+                if (employee.Profile > 2 && employee.Profile < 8)
                 {
 
-                    // The existing row is deleted before any insert, so calling this again for the
-                    // same employee replaces the driver data instead of adding a duplicate row.
-                    SqlCommand cmd = new SqlCommand("DELETE FROM Drivers WHERE DriverId =@DriverId", cnn);
-                    cmd.Parameters.AddWithValue("@DriverId", employee.EmployeeId);
-                    cnn.Open();
-                    cmd.Transaction = cnn.BeginTransaction();
-                    cmd.ExecuteNonQuery();
-                    // Only profiles 3 through 7 get a driver row; any other profile is left with
-                    // none, because the delete above has already run.
-                    if (employee.Profile > 2 && employee.Profile < 8)
-                    {
-
-                        string licenseId = "";
-                        // A missing Driver or licence is stored as an empty string, so the insert
-                        // never sends a null LicenseID.
-                        if (employee.Driver != null && employee.Driver.LicenseId != null) licenseId = employee.Driver.LicenseId;
-                        bool active = false;
-                        if (employee.Driver != null && employee.Driver.Active) active = true;
+                    string licenseId = "";
+                    // A missing Driver or licence is stored as an empty string, so the insert
+                    // never sends a null LicenseID.
+                    if (employee.Driver != null && employee.Driver.LicenseId != null) licenseId = employee.Driver.LicenseId;
+                    bool active = false;
+                    if (employee.Driver != null && employee.Driver.Active) active = true;
 
                  
-                        // The same command is reused for the insert, so the parameters from the
-                        // delete are cleared before the new ones are added.
-                        cmd.Parameters.Clear();
-                        cmd.CommandText = "INSERT INTO Drivers(DriverId, LicenseID, Active) VALUES (@DriverId, @LicenseId, @Active)";
-                        cmd.Parameters.AddWithValue("@DriverId", employee.EmployeeId);
-                        cmd.Parameters.AddWithValue("@LicenseId", licenseId);
-                        cmd.Parameters.AddWithValue("@Active", active);
-                        cmd.ExecuteNonQuery();
-                    }
-                    cmd.Transaction.Commit();
-                    cnn.Close();
+                    // The same command is reused for the insert, so the parameters from the
+                    // delete are cleared before the new ones are added.
+                    cmd.Parameters.Clear();
+                    cmd.CommandText = "INSERT INTO Drivers(DriverId, LicenseID, Active) VALUES (@DriverId, @LicenseId, @Active)";
+                    cmd.Parameters.AddWithValue("@DriverId", employee.EmployeeId);
+                    cmd.Parameters.AddWithValue("@LicenseId", licenseId);
+                    cmd.Parameters.AddWithValue("@Active", active);
+                    cmd.ExecuteNonQuery();
                 }
-                catch (Exception ex) {
-                  // A failure in the delete or insert leaves the transaction uncommitted, so both
-                  // are undone when the connection closes, and it is passed on to the caller.
-                  String s = ex.Message;
-                  throw;
-                }
+                cmd.Transaction.Commit();
+                cnn.Close();
            }
         }
         /// <summary>
@@ -116,8 +108,7 @@ namespace ObveTro.Models
         public static void UpdateVehicleCategories(Employee employee)
         {
             List<Guid> vehicleCategories = new List<Guid>();
-            // Driver must not be null here. It is read before the try block, so a null Driver
-            // throws out of this method.
+            // Driver must not be null here: a null Driver throws before the connection is opened.
             if (employee.Driver.VehicleCategories != null)
             {
                     foreach (VehicleCategory categories in employee.Driver.VehicleCategories)
@@ -126,40 +117,33 @@ namespace ObveTro.Models
 
             using (var cnn = new SqlConnection(ConfigurationManager.ConnectionStrings["DefaultConnection1"].ConnectionString))
             {
-                try
+                SqlCommand cmd = new SqlCommand("DELETE FROM DriverCategories WHERE DriverId = @DriverId", cnn);
+                cmd.Parameters.AddWithValue("@DriverId", employee.EmployeeId);
+                cnn.Open();
+                // Uncommitted on a failure: the delete and the inserts are undone together.
+                cmd.Transaction = cnn.BeginTransaction();
+                cmd.ExecuteNonQuery();
+                // Previous categories are always removed, but new ones are written only for
+                // profiles 3 through 7, the same range updateDriver uses.
+                if (employee.Driver.VehicleCategories != null && employee.Profile > 2 && employee.Profile < 8)
                 {
-                  SqlCommand cmd = new SqlCommand("DELETE FROM DriverCategories WHERE DriverId = @DriverId", cnn);
-                  cmd.Parameters.AddWithValue("@DriverId", employee.EmployeeId);
-                  cnn.Open();
-                  cmd.Transaction = cnn.BeginTransaction();
-                   cmd.ExecuteNonQuery();
-                  // Previous categories are always removed, but new ones are written only for
-                  // profiles 3 through 7, the same range updateDriver uses.
-                  if (employee.Driver.VehicleCategories != null && employee.Profile > 2 && employee.Profile < 8)
-                  {
                 
-                      cmd.Parameters.Clear();
-                      // The insert lists no columns, so it depends on DriverCategories having
-                      // exactly these two columns in this order.
-                      cmd.CommandText = "INSERT INTO DriverCategories VALUES (@DriverId, @VehicleCategoryId)";
-                      cmd.Parameters.AddWithValue("@DriverId", employee.EmployeeId);
-                      foreach(Guid vcategoryId in vehicleCategories)
-                      {
-                          // The first category adds the parameter and later ones only change its
-                          // value, so each ExecuteNonQuery inserts one row with the same DriverId.
-                          if (!cmd.Parameters.Contains("@vehicleCategoryId"))  cmd.Parameters.AddWithValue("@vehicleCategoryId", vcategoryId);
-                          else cmd.Parameters["@vehicleCategoryId"].Value = vcategoryId;
-                          cmd.ExecuteNonQuery();
+                    cmd.Parameters.Clear();
+                    // The insert lists no columns, so it depends on DriverCategories having
+                    // exactly these two columns in this order.
+                    cmd.CommandText = "INSERT INTO DriverCategories VALUES (@DriverId, @VehicleCategoryId)";
+                    cmd.Parameters.AddWithValue("@DriverId", employee.EmployeeId);
+                    foreach(Guid vcategoryId in vehicleCategories)
+                    {
+                        // The first category adds the parameter and later ones only change its
+                        // value, so each ExecuteNonQuery inserts one row with the same DriverId.
+                        if (!cmd.Parameters.Contains("@vehicleCategoryId"))  cmd.Parameters.AddWithValue("@vehicleCategoryId", vcategoryId);
+                        else cmd.Parameters["@vehicleCategoryId"].Value = vcategoryId;
+                        cmd.ExecuteNonQuery();
                     }
-                  }
-                  cmd.Transaction.Commit();
-                  cnn.Close();
                 }
-                catch (Exception ex) {
-                  // Uncommitted: the delete and the inserts are undone together.
-                  Exception error = ex;
-                  throw;
-                }
+                cmd.Transaction.Commit();
+                cnn.Close();
             }
         }
     }

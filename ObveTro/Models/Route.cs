@@ -343,7 +343,7 @@ namespace ObveTro.Models
             foreach (TransportOrder ot in TransportOrders)
             {
                 // The result is discarded; this loop only computes times.
-                List<TimeToDestination> t = GetTimeToRoute(ot, TransportRoutes);
+                GetTimeToRoute(ot, TransportRoutes);
             }
         }
 
@@ -537,8 +537,7 @@ namespace ObveTro.Models
 
         private double CalculateDistance(double latitude1, double longitude1, double latitude2, double longitude2, char unit)
         {
-            // Pi / 180.
-            double d2r = 0.017453292519943295; // Constante para transformar de grados a radianes
+            double d2r = Math.PI / 180; // Constante para transformar de grados a radianes
             //Convertim la latitud i la longitud a radians
             latitude1 *= d2r;
             longitude1 *= d2r;

@@ -18,34 +18,25 @@ namespace ObveTro.Models
         {
             using (SqlConnection conn = new SqlConnection(ConfigurationManager.ConnectionStrings["DefaultConnection1"].ConnectionString))
             {
-                try
+                Guid? usuari = null;
+
+                SqlCommand cmd = new SqlCommand("SELECT CustomerId, Name, Email, Password, Active FROM Customers WHERE Email=@Email AND Password=@Password AND Active=1", conn);
+                cmd.Parameters.AddWithValue("@Email", UserName);
+                cmd.Parameters.AddWithValue("@Password", Password);
+
+                conn.Open();
+
+                SqlDataReader dr = cmd.ExecuteReader();
+
+                if (dr.HasRows)
                 {
-                    Guid? usuari = null;
-
-                    SqlCommand cmd = new SqlCommand("SELECT CustomerId, Name, Email, Password, Active FROM Customers WHERE Email=@Email AND Password=@Password AND Active=1", conn);
-                    cmd.Parameters.AddWithValue("@Email", UserName);
-                    cmd.Parameters.AddWithValue("@Password", Password);
-
-                    conn.Open();
-
-                    SqlDataReader dr = cmd.ExecuteReader();
-
-                    if (dr.HasRows)
-                    {
-                        dr.Read();
-                        usuari = (Guid)dr["CustomerId"];
-                    }
-
-                    conn.Close();
-
-                    return usuari;
-
+                    dr.Read();
+                    usuari = (Guid)dr["CustomerId"];
                 }
-                catch (Exception ex)
-                {
-                    string y = ex.Message;
-                    throw;
-                }
+
+                conn.Close();
+
+                return usuari;
             }
         }
 
@@ -55,35 +46,25 @@ namespace ObveTro.Models
 
             using (SqlConnection conn = new SqlConnection(ConfigurationManager.ConnectionStrings["DefaultConnection1"].ConnectionString))
             {
-                try
+                SqlCommand cmd = new SqlCommand("SELECT EmployeeId, Profile FROM Employees WHERE Email=@Email AND Password=@Password AND ActiveUser=1", conn);
+                cmd.Parameters.AddWithValue("@Email", userName);
+                cmd.Parameters.AddWithValue("@Password", password);
+
+                conn.Open();
+
+                SqlDataReader dr = cmd.ExecuteReader();
+
+                if (dr.HasRows)
                 {
-
-                    SqlCommand cmd = new SqlCommand("SELECT EmployeeId, Profile FROM Employees WHERE Email=@Email AND Password=@Password AND ActiveUser=1", conn);
-                    cmd.Parameters.AddWithValue("@Email", userName);
-                    cmd.Parameters.AddWithValue("@Password", password);
-
-                    conn.Open();
-
-                    SqlDataReader dr = cmd.ExecuteReader();
-
-                    if (dr.HasRows)
-                    {
-                        dr.Read();
-                        user = new WebUser();
-                        user.UserId = (Guid)dr["EmployeeId"];
-                        user.Roles = (int)dr["Profile"];
-                    }
-
-                    conn.Close();
-
-                    return user;
-
+                    dr.Read();
+                    user = new WebUser();
+                    user.UserId = (Guid)dr["EmployeeId"];
+                    user.Roles = (int)dr["Profile"];
                 }
-                catch (Exception ex)
-                {
-                    string y = ex.Message;
-                    throw;
-                }
+
+                conn.Close();
+
+                return user;
             }
            
         }
@@ -131,7 +112,7 @@ namespace ObveTro.Models
         }
 
 
-        public static Guid? provaser()
+        public static Guid? getCurrentGuid()
         {
 
             if (HttpContext.Current.User.Identity.IsAuthenticated)

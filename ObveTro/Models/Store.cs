@@ -26,8 +26,8 @@ namespace ObveTro.Models
         [StringLength(30, ErrorMessage = "La longitud del {0} no pot més gran de {1} caràcters.")]
         public string Country { get; set; }
         /// <summary>
-        /// Coordinates are kept as text and parsed with dots replaced by commas before distance
-        /// calculations.
+        /// Coordinates are kept as text and parsed by Aux.ConverStringPositionToDouble before
+        /// distance calculations.
         /// </summary>
         [Display(Name = "Latitud")]
         public string Latitude { get; set; }

@@ -21,16 +21,7 @@ namespace ObveTro.Areas.Admin.Controllers
         // GET api/<controller>/5
         public IEnumerable<Stock> Get(Guid id)
         {
-            IEnumerable<Stock> stock=null;
-            try
-            {
-                stock= _db.Stocks.Include("Store").Where(m => m.StoreId == id).ToList();
-            }
-            catch (Exception e)
-            {
-                string s = e.Message;
-                throw;
-            }
+            IEnumerable<Stock> stock= _db.Stocks.Include("Store").Where(m => m.StoreId == id).ToList();
             return stock;
         }
 

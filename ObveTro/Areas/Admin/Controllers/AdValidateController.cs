@@ -9,21 +9,14 @@ namespace ObveTro.Areas.Admin.Controllers
     {
         public WebUser Login([FromBody]object value)
         {
-            try
+            var emp = JsonConvert.DeserializeObject<WebUser>(value.ToString());
+            var empLogin = Security.ValidateEmployee(emp.UserName, emp.Password);
+            if (empLogin != null)
             {
-                var emp = JsonConvert.DeserializeObject<WebUser>(value.ToString());
-                var empLogin = Security.ValidateEmployee(emp.UserName, emp.Password);
-                if (empLogin != null)
-                {
-                    emp.UserId = empLogin.UserId;
-                    emp.Roles = empLogin.Roles;
-                }
-                return emp;
-            }catch(Exception ex)
-            {
-                string msg = ex.Message;
-                throw;
+                emp.UserId = empLogin.UserId;
+                emp.Roles = empLogin.Roles;
             }
+            return emp;
         }
     }
 }

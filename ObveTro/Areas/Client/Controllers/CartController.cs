@@ -36,74 +36,49 @@ namespace ObveTro.Areas.Client.Controllers
 
         public IEnumerable<Cart> Post([FromBody]dynamic value)
         {
-            try
+            Cart cart = JsonConvert.DeserializeObject<Cart>(value.ToString());
+            var cartDb = _db.Carts.Where(m => m.CustomerId == cart.CustomerId && m.ProductId == cart.ProductId).FirstOrDefault();
+
+            var product = _db.Products.Find(cart.ProductId);
+
+            cart.UnitPrice = product.UnitPrice;
+
+            cart.CartId = Guid.NewGuid();
+
+            if (cartDb != null)
             {
-                Cart cart = JsonConvert.DeserializeObject<Cart>(value.ToString());
-                var cartDb = _db.Carts.Where(m => m.CustomerId == cart.CustomerId && m.ProductId == cart.ProductId).FirstOrDefault();
+                cartDb.Quantity += cart.Quantity;                    
+                _db.Entry(cartDb).State = System.Data.Entity.EntityState.Modified;
+            }else
+                _db.Carts.Add(cart);
 
-                var product = _db.Products.Find(cart.ProductId);
+            _db.SaveChanges();
 
-                cart.UnitPrice = product.UnitPrice;
+            var cartsDb = _db.Carts.Where(m => m.CustomerId == cart.CustomerId).ToList();
 
-                cart.CartId = Guid.NewGuid();
-
-                if (cartDb != null)
-                {
-                    cartDb.Quantity += cart.Quantity;                    
-                    _db.Entry(cartDb).State = System.Data.Entity.EntityState.Modified;
-                }else
-                    _db.Carts.Add(cart);
-
-                _db.SaveChanges();
-
-                var cartsDb = _db.Carts.Where(m => m.CustomerId == cart.CustomerId).ToList();
-
-                return cartsDb;
-
-            }
-            catch (Exception e)
-            {
-                var error = e.Message;
-                throw;
-            }
+            return cartsDb;
         }
         [HttpDelete]
         public void Delete([FromBody]dynamic value)
         {
-            try
+            var h = ControllerContext.Request.Headers.Authorization.Parameter;
+            var s = Encoding.UTF8.GetString(Convert.FromBase64String(h));
+            string username = s.Split(':')[0];
+            string password = s.Split(':')[1];
+            string c = s.Split(':')[2];
+            Guid id = Guid.Parse(c);
+
+            if (Security.ValidateUser(username, password) != id)
+                throw new HttpResponseException(HttpStatusCode.Unauthorized);
+
+            var carts = _db.Carts.Where(m => m.CustomerId == id).ToList();
+
+            foreach(var cart in carts)
             {
-                var h = ControllerContext.Request.Headers.Authorization.Parameter;
-                var s = Encoding.UTF8.GetString(Convert.FromBase64String(h));
-                string username = s.Split(':')[0];
-                string password = s.Split(':')[1];
-                string c = s.Split(':')[2];
-                Guid id = Guid.Parse(c);
-
-                if (Security.ValidateUser(username, password) != id)
-                    throw new HttpResponseException(HttpStatusCode.Unauthorized);
-
-                var carts = _db.Carts.Where(m => m.CustomerId == id).ToList();
-
-                foreach(var cart in carts)
-                {
-                    _db.Carts.Remove(cart);
-                }
-
-                _db.SaveChanges();
-
-                var scheme = ControllerContext.Request.Headers.Authorization.Scheme;
-                var parameters = ControllerContext.Request.Headers.Authorization.Parameter;
-
-                var dbset = _db.Products;
-                
-
-
+                _db.Carts.Remove(cart);
             }
-            catch (Exception e)
-            {
-                var error = e.Message;
-                throw;
-            }
+
+            _db.SaveChanges();
         }
 
         protected override void Dispose(bool disposing)

@@ -12,17 +12,9 @@ namespace ObveTro.Areas.Client.Controllers
     {
         public WebUser Login([FromBody]object value)
         {
-            try
-            {
-                var user = JsonConvert.DeserializeObject<WebUser>(value.ToString());
-                user.UserId = Security.ValidateUser(user.UserName, user.Password);
-                return user;
-            }
-            catch (Exception ex)
-            {
-                string msg = ex.Message;
-                throw;
-            }
+            var user = JsonConvert.DeserializeObject<WebUser>(value.ToString());
+            user.UserId = Security.ValidateUser(user.UserName, user.Password);
+            return user;
         }
     }
 }
