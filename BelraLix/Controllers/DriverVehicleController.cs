@@ -90,8 +90,7 @@ namespace BelraLix.Controllers
             {
                 string uri = WebAddress.EmployeesAddress;
                 string S = await Client.GetStringAsync(uri);
-                string t = S;
-                List<Employee> vl = JsonConvert.DeserializeObject<List<Employee>>(t);
+                List<Employee> vl = JsonConvert.DeserializeObject<List<Employee>>(S);
                 return vl;
             }
         }

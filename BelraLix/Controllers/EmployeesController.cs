@@ -15,16 +15,9 @@ namespace BelraLix.Controllers
         // GET: Employees
         public async Task<ActionResult> Index()
         {
-            try
-            {
-                List<Employee> employeeList = await GetEmployeesAsync();                
-                employeeList = employeeList.OrderBy(m => m.Surname).ThenBy(m => m.Name).ToList();
-                return View(employeeList);
-            }
-            catch (Exception ex)
-            {
-                throw;
-            }               
+            List<Employee> employeeList = await GetEmployeesAsync();                
+            employeeList = employeeList.OrderBy(m => m.Surname).ThenBy(m => m.Name).ToList();
+            return View(employeeList);
         }
 
         public async Task<List<Employee>> GetEmployeesAsync()
@@ -143,9 +136,8 @@ namespace BelraLix.Controllers
                     ModelState.AddModelError("", "El servei no ha desat l'empleat.");
                 }
             }
-            catch (Exception ex)
+            catch
             {
-                string Message = ex.Message;
                 List<VehicleCategory> vehicleCategories = await GetVehicleCategoriesAsync();
                 ViewBag.vehicleCategory = vehicleCategories;
                 ViewBag.Profile = SecurityProfiles.getSecurityProfiles(employee.Profile);
