@@ -33,9 +33,9 @@ namespace BelraLix.Controllers
             // Only active vehicles are offered for assignment.
             dv.Vehicles = v.Where(m => m.Active).ToList();
             List<Employee> drv = await GetEmployeesAsync();
-            // Only employees whose Driver is set and active, with Profile strictly between 2 and 8
-            // (so 3 to 7), are offered. The null check must stay before m.Driver.Active.
-            dv.Employees = drv.Where(m => m.Driver != null && m.Driver.Active && m.Profile > 2 && m.Profile < 8).ToList();
+            // Only employees whose Driver is set and active, with Profile strictly between Office and
+            // Administrator (so 3 to 7), are offered. The null check must stay before m.Driver.Active.
+            dv.Employees = drv.Where(m => m.Driver != null && m.Driver.Active && m.Profile > (int)SecurityProfile.Office && m.Profile < (int)SecurityProfile.Administrator).ToList();
             return View(dv);
         }
         // POST: /DriverVehicle/Create

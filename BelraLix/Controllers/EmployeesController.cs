@@ -61,7 +61,7 @@ namespace BelraLix.Controllers
                 {
                     if(VehicleCategories != null)
                     {
-                        if(employee.Profile > 2 && employee.Profile < 8)
+                        if(employee.Profile > (int)SecurityProfile.Office && employee.Profile < (int)SecurityProfile.Administrator)
                         {
                             if (employee.Driver.VehicleCategories == null)
                                 employee.Driver.VehicleCategories = new List<VehicleCategory>();
@@ -120,7 +120,7 @@ namespace BelraLix.Controllers
                 {
                     if (VehicleCategories != null)
                     {
-                        if (employee.Profile > 2 && employee.Profile < 8)
+                        if (employee.Profile > (int)SecurityProfile.Office && employee.Profile < (int)SecurityProfile.Administrator)
                         {
                             if (employee.Driver.VehicleCategories == null)
                                 employee.Driver.VehicleCategories = new List<VehicleCategory>();

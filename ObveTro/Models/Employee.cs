@@ -77,7 +77,7 @@ namespace ObveTro.Models
                 cmd.ExecuteNonQuery();
                 // Only profiles 3 through 7 get a driver row; any other profile is left with
                 // none, because the delete above has already run.
-                if (employee.Profile > 2 && employee.Profile < 8)
+                if (employee.Profile > (int)Security.Roles.Office && employee.Profile < (int)Security.Roles.Administrator)
                 {
 
                     string licenseId = "";
@@ -125,7 +125,7 @@ namespace ObveTro.Models
                 cmd.ExecuteNonQuery();
                 // Previous categories are always removed, but new ones are written only for
                 // profiles 3 through 7, the same range updateDriver uses.
-                if (employee.Driver.VehicleCategories != null && employee.Profile > 2 && employee.Profile < 8)
+                if (employee.Driver.VehicleCategories != null && employee.Profile > (int)Security.Roles.Office && employee.Profile < (int)Security.Roles.Administrator)
                 {
                 
                     cmd.Parameters.Clear();
