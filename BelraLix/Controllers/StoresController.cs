@@ -26,8 +26,8 @@ namespace BelraLix.Controllers
         // GET: Stores/Details/5
         public async Task<ActionResult> Details(Guid id)
         {
-            var product = await GetStockByIdAsync(id);
-            return View(product);
+            var stock = await GetStockByIdAsync(id);
+            return View(stock);
         }
 
         // GET: Stores/Create
